@@ -2077,8 +2077,8 @@ namespace JKPLC_Programmer
                         }
                         else if (instruction.Length < 3)
                         {
-                            calculatefirst = instruction[0].Substring(0, 1);
-                            calculrest = instruction[0].Substring(1, instruction[0].Length - 1);
+                            calculatefirst = instruction[1].Substring(0, 1);
+                            calculrest = instruction[1].Substring(1, instruction[1].Length - 1);
                         }
                         else
                         {

@@ -72,10 +72,7 @@ namespace JKPLC_Programmer
                     lstResult.Add("82");
                     lstResult.Add("00");
 
-                    // The loop stops one short of the end, so the last item of La is never
-                    // validated or encoded. With three operands the input is expected as PLSY, K,
-                    // K, Y followed by one more item.
-                    for (int i = 1; i < La.Length - 1; i++)
+                    for (int i = 1; i < La.Length; i++)
                     {
                         string temp = "";
                         // The letter and the number are split before the ";" test, so a terminator
@@ -135,7 +132,7 @@ namespace JKPLC_Programmer
                                     // is inserted into the warning.
                                     if (!y_range(decVale, modeltype, ref str))
                                     {
-                                        temp = mulitMsg.MessageLanguage(languageS, 9, modeltype, str);
+                                        temp = mulitMsg.MessageLanguage(languageS, 1, modeltype, str);
                                         ErrvalueRange(temp);
                                         return false;
                                     }
@@ -184,8 +181,8 @@ namespace JKPLC_Programmer
 
                     lstResult.Add("84");
                     lstResult.Add("00");
-                    // Unlike PLSY, this loop runs to the end of La, so the item after the third
-                    // operand is also read. It has to be ";" to end the loop cleanly.
+                    // As in PLSY, this loop runs to the end of La, so an item after the third
+                    // operand is also read. Only ";" ends the loop cleanly there.
                     for (int i = 1; i < La.Length; i++)
                     {
                         string temp = "";
@@ -239,9 +236,8 @@ namespace JKPLC_Programmer
                                     string str = "";
                                     if (!y_range(decVale, modeltype, ref str))
                                     {
-                                        // Message index 1 is called here with the model and the
-                                        // allowed outputs, while PLSY uses index 9 for the same
-                                        // situation.
+                                        // Message index 1 takes the model and the allowed
+                                        // outputs, as in PLSY.
                                         temp = mulitMsg.MessageLanguage(languageS, 1, modeltype, str);
                                         ErrvalueRange(temp);
                                         return false;
@@ -1046,9 +1042,7 @@ namespace JKPLC_Programmer
                     // This holds the number of the first operand, so that the second operand can
                     // be checked against it.
                     int StartValueZ=0;
-                    // Like PLSY, this loop skips the last item of La, so with two operands a third
-                    // item is expected after them.
-                    for (int i = 1; i < La.Length - 1; i++)
+                    for (int i = 1; i < La.Length; i++)
                     {
                         string temp = "";
                         int decVale;

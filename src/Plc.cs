@@ -394,14 +394,12 @@ namespace JKPLC_Programmer
                 }
                 else
                 {
-                    // M8000 and up keep DecNum % 1000 in decimal, not hex, as the low byte; M8255
-                    // gives "255", a three-character entry.
-                    tempA = Convert.ToString(DecNum % 1000).ToUpper().PadLeft(2, '0');
+                    // M8000 and up keep DecNum % 1000 in hex as the low byte, as Form1 does;
+                    // M8255 gives "FF".
+                    tempA = Convert.ToString(DecNum % 1000, 16).ToUpper().PadLeft(2, '0');
                     s.Add(tempA);
                     s.Add("84");
-                    // Lowercase "0f" differs in case from the other entries, so anything that
-                    // compares these strings must ignore case.
-                    s.Add("0f");
+                    s.Add("0F");
                     s.Add("80");
                 }
             }

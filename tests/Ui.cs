@@ -77,6 +77,45 @@ namespace JKPLC_Programmer.Tests
             return false;
         }
 
+        /// <summary>
+        /// Shows an English Form1 and picks the model in step 1, as a user does.
+        /// </summary>
+        public static Form1 Open(string model)
+        {
+            return Run(() =>
+            {
+                var form = new Form1(new[] { "1" });
+                form.Show();
+                Field<ComboBox>(form, "cmbModel").SelectedItem = model;
+                return form;
+            });
+        }
+
+        /// <summary>
+        /// Step 2 as btnBrowse_Click runs it once its dialog has given the file: the lines go to a
+        /// .plc file, which is checked and, when it passes, converted. Returns the check's result.
+        /// </summary>
+        public static bool Load(Form1 form, params string[] lines)
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".plc");
+            System.IO.File.WriteAllLines(path, lines);
+            return Run(() =>
+            {
+                Field<TextBox>(form, "txtFilePath").Text = path;
+                bool passed = (bool)Call(form, "checkInstrSupport");
+                if (passed)
+                {
+                    Call(form, "ConvertFile");
+                }
+                return passed;
+            });
+        }
+
+        public static void Close(Form1 form)
+        {
+            Run(() => form.Dispose());
+        }
+
         public static T Field<T>(object target, string name)
         {
             return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
