@@ -1,0 +1,29 @@
+using JKPLC_Programmer.Stubs;
+
+namespace JKPLC_Programmer.Tests
+{
+    /// <summary>
+    /// The stand-ins joined as stubs/start joins them: the PLC stand-in (a JKB-16R) on the port
+    /// Port and the serial-events host. The pseudo-terminal library is preloaded by the test
+    /// command.
+    /// </summary>
+    static class Stand
+    {
+        public const string Port = "/dev/ttyUSB7";
+        static PlcDevice device;
+
+        public static PlcDevice Device()
+        {
+            lock (typeof(Stand))
+            {
+                if (device == null)
+                {
+                    device = new PlcDevice("B042");
+                    device.Start(Port);
+                    SerialHost.StartEvents();
+                }
+                return device;
+            }
+        }
+    }
+}
