@@ -1870,6 +1870,7 @@ namespace JKPLC_Programmer
             }
             // Browsing stays off until a model is picked in cmbModel_SelectedIndexChanged.
             btnBrowse.Enabled = false;
+            VersionVerify();
         }
 
         /// <summary>
@@ -1896,7 +1897,7 @@ namespace JKPLC_Programmer
             if (string.IsNullOrEmpty(valSeverVer) || !p_verify.AppProgram_verify(valSeverVer))
             {
                 // using Json For API 
-                String Companyserver = "http://203.0.113.10/api/Company/COMPANY_ID_PLACEHOLDER";
+                String Companyserver = Settings.Default.CompanyServer;
                 var client = new RestClient(Companyserver);
                 var request = new RestRequest(Method.GET);
                 var response = await client.ExecuteAsync(request);

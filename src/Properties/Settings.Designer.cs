@@ -24,5 +24,14 @@ namespace JKPLC_Programmer.Properties {
                 this["DefaultLanguage"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8090/api/Company/COMPANY_ID_PLACEHOLDER")]
+        public string CompanyServer {
+            get {
+                return ((string)(this["CompanyServer"]));
+            }
+        }
     }
 }
