@@ -24,9 +24,7 @@ namespace JKPLC_Programmer.Tests
                 opened.Show();
                 return opened;
             });
-            List<string> boxes = null;
-            Assert.True(Ui.WaitFor(() => (boxes = Ui.TakeBoxes()).Count > 0, 20));
-            Assert.Equal("Err102：Please Update The Software，If it still cannot be used after the update,Please contact the developer！\r\n", boxes[0]);
+            Assert.Equal("Err102：Please Update The Software，If it still cannot be used after the update,Please contact the developer！\r\n", Ui.WaitForBox(20)[0]);
             Assert.True(Ui.WaitFor(() => form.IsDisposed, 5));
         }
 

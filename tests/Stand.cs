@@ -12,6 +12,12 @@ namespace JKPLC_Programmer.Tests
         public const string Port = "/dev/ttyUSB7";
         static PlcDevice device;
 
+        /// <summary>Step 3: picks the stand-in's port.</summary>
+        public static void ChoosePort(Form1 form)
+        {
+            Ui.Run(() => Ui.Field<System.Windows.Forms.ComboBox>(form, "cmbComPort").SelectedItem = Port);
+        }
+
         public static PlcDevice Device()
         {
             lock (typeof(Stand))

@@ -6,16 +6,6 @@ namespace JKPLC_Programmer.Tests
 {
     public class Step3Tests
     {
-        static string Status(Form1 form)
-        {
-            return Ui.Run(() => Ui.Field<TextBox>(form, "txtStatus").Text);
-        }
-
-        static void ChoosePort(Form1 form)
-        {
-            Ui.Run(() => Ui.Field<ComboBox>(form, "cmbComPort").SelectedItem = Stand.Port);
-        }
-
         [Fact]
         public void ChosenPortNamesTheConnectedModelAndEnablesWrite()
         {
@@ -25,9 +15,9 @@ namespace JKPLC_Programmer.Tests
             {
                 Ui.Load(form, "LD X000", "OUT Y000", "END");
                 Ui.TakeBoxes();
-                ChoosePort(form);
-                Assert.True(Ui.WaitFor(() => Ui.Field<Button>(form, "btnWritePLC").Enabled && Status(form).Contains("PLC model is JKB-16R."), 10));
-                Assert.Contains("PLC is ready.", Status(form));
+                Stand.ChoosePort(form);
+                Assert.True(Ui.WaitFor(() => Ui.Field<Button>(form, "btnWritePLC").Enabled && Ui.Status(form).Contains("PLC model is JKB-16R."), 10));
+                Assert.Contains("PLC is ready.", Ui.Status(form));
                 Assert.Empty(Ui.TakeBoxes());
             }
             finally
@@ -45,11 +35,9 @@ namespace JKPLC_Programmer.Tests
             {
                 Ui.Load(form, "LD X000", "OUT Y000", "END");
                 Ui.TakeBoxes();
-                ChoosePort(form);
-                Assert.True(Ui.WaitFor(() => Status(form).Contains("PLC model is JKB-16R."), 10));
-                List<string> boxes = null;
-                Assert.True(Ui.WaitFor(() => (boxes = Ui.TakeBoxes()).Count > 0, 5));
-                Assert.Equal("The connected JKB-16R is different from model selection at Step 1! The PLC may not work if you proceed to write.", boxes[0]);
+                Stand.ChoosePort(form);
+                Assert.True(Ui.WaitFor(() => Ui.Status(form).Contains("PLC model is JKB-16R."), 10));
+                Assert.Equal("The connected JKB-16R is different from model selection at Step 1! The PLC may not work if you proceed to write.", Ui.WaitForBox(5)[0]);
             }
             finally
             {
@@ -69,11 +57,11 @@ namespace JKPLC_Programmer.Tests
                 Ui.Run(() => Ui.Call(form, "btnTestPort_Click", null, null));
                 Assert.Equal(new List<string> { "Please select a COM port!\r\n" }, Ui.TakeBoxes());
 
-                ChoosePort(form);
-                Assert.True(Ui.WaitFor(() => Status(form).Contains("PLC model is JKB-16R."), 10));
+                Stand.ChoosePort(form);
+                Assert.True(Ui.WaitFor(() => Ui.Status(form).Contains("PLC model is JKB-16R."), 10));
                 Ui.Run(() => Ui.Field<TextBox>(form, "txtStatus").Clear());
                 Ui.Run(() => Ui.Call(form, "btnTestPort_Click", null, null));
-                Assert.True(Ui.WaitFor(() => Status(form) == "PLC is ready.\r\n", 10));
+                Assert.True(Ui.WaitFor(() => Ui.Status(form) == "PLC is ready.\r\n", 10));
             }
             finally
             {

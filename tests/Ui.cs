@@ -62,6 +62,19 @@ namespace JKPLC_Programmer.Tests
             }
         }
 
+        /// <summary>Waits for message boxes and returns their texts.</summary>
+        public static List<string> WaitForBox(int seconds)
+        {
+            List<string> taken = null;
+            Xunit.Assert.True(WaitFor(() => (taken = TakeBoxes()).Count > 0, seconds));
+            return taken;
+        }
+
+        public static string Status(Form1 form)
+        {
+            return Run(() => Field<TextBox>(form, "txtStatus").Text);
+        }
+
         /// <summary>Waits until the condition, read on the UI thread, holds.</summary>
         public static bool WaitFor(Func<bool> condition, int seconds)
         {
@@ -132,17 +145,7 @@ namespace JKPLC_Programmer.Tests
             while (true)
             {
                 Thread.Sleep(100);
-                Form[] open;
-                try
-                {
-                    open = new Form[Application.OpenForms.Count];
-                    ((System.Collections.ICollection)Application.OpenForms).CopyTo(open, 0);
-                }
-                catch (Exception)
-                {
-                    continue;
-                }
-                foreach (Form form in open)
+                foreach (Form form in Stubs.SerialHost.OpenForms())
                 {
                     if (form == null || form.GetType().Name != "MessageBoxForm" || !form.Visible)
                     {

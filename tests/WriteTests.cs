@@ -7,28 +7,16 @@ namespace JKPLC_Programmer.Tests
 {
     public class WriteTests
     {
-        static string Status(Form1 form)
-        {
-            return Ui.Run(() => Ui.Field<TextBox>(form, "txtStatus").Text);
-        }
-
         /// <summary>Steps 1 to 3 with the PLC stand-in, until the model is shown and Write enabled.</summary>
         static Form1 Ready(params string[] program)
         {
             Stand.Device();
             Form1 form = Ui.Open("JKB-16");
             Assert.True(Ui.Load(form, program));
-            Ui.Run(() => Ui.Field<ComboBox>(form, "cmbComPort").SelectedItem = Stand.Port);
-            Assert.True(Ui.WaitFor(() => Ui.Field<Button>(form, "btnWritePLC").Enabled && Status(form).Contains("PLC model is JKB-16R."), 10));
+            Stand.ChoosePort(form);
+            Assert.True(Ui.WaitFor(() => Ui.Field<Button>(form, "btnWritePLC").Enabled && Ui.Status(form).Contains("PLC model is JKB-16R."), 10));
             Ui.TakeBoxes();
             return form;
-        }
-
-        static List<string> WaitForBox(int seconds)
-        {
-            List<string> boxes = null;
-            Assert.True(Ui.WaitFor(() => (boxes = Ui.TakeBoxes()).Count > 0, seconds));
-            return boxes;
         }
 
         [Fact]
@@ -47,12 +35,12 @@ namespace JKPLC_Programmer.Tests
                 List<string> codes = Ui.Field<List<string>>(form, "lstResult");
                 Assert.True(codes.Count > 64);
                 Ui.Run(() => Ui.Call(form, "btnWritePLC_Click", null, null));
-                Assert.True(Ui.WaitFor(() => Status(form).Contains("100% program done.") && Ui.Field<Button>(form, "btnValidate").Enabled, 40));
+                Assert.True(Ui.WaitFor(() => Ui.Status(form).Contains("100% program done.") && Ui.Field<Button>(form, "btnValidate").Enabled, 40));
                 Assert.True(Ui.WaitFor(() => Stand.Device().Read(0x805C, codes.Count) == string.Join("", codes), 5));
 
                 Ui.Run(() => Ui.Call(form, "btnValidate_Click", null, null));
-                Assert.Equal(new List<string> { "PLC is verified and programmed correctly." }, WaitForBox(10));
-                Assert.True(Ui.WaitFor(() => Status(form).EndsWith("PLC is verified and programmed correctly."), 5));
+                Assert.Equal(new List<string> { "PLC is verified and programmed correctly." }, Ui.WaitForBox(10));
+                Assert.True(Ui.WaitFor(() => Ui.Status(form).EndsWith("PLC is verified and programmed correctly."), 5));
             }
             finally
             {
@@ -67,11 +55,11 @@ namespace JKPLC_Programmer.Tests
             try
             {
                 Ui.Run(() => Ui.Call(form, "btnErasePLC_Click", null, null));
-                Assert.True(Ui.WaitFor(() => Status(form).Contains("PLC is successfully programmed!") && Ui.Field<Button>(form, "btnValidate").Enabled, 10));
+                Assert.True(Ui.WaitFor(() => Ui.Status(form).Contains("PLC is successfully programmed!") && Ui.Field<Button>(form, "btnValidate").Enabled, 10));
                 Assert.Equal("0F00" + string.Concat(Enumerable.Repeat("FF", 23)) + string.Concat(Enumerable.Repeat("00", 17)), Stand.Device().Read(0x805C, 42));
 
                 Ui.Run(() => Ui.Call(form, "btnValidate_Click", null, null));
-                Assert.Equal(new List<string> { "PLC programming failed." }, WaitForBox(10));
+                Assert.Equal(new List<string> { "PLC programming failed." }, Ui.WaitForBox(10));
             }
             finally
             {
@@ -88,7 +76,7 @@ namespace JKPLC_Programmer.Tests
                 Ui.Run(() => Ui.Field<List<string>>(form, "lstResult").Clear());
                 Ui.Run(() => Ui.Call(form, "btnWritePLC_Click", null, null));
                 Assert.Equal(new List<string> { "Failed to read the Document,Please reselect the Document!" }, Ui.TakeBoxes());
-                Assert.Equal("", Status(form));
+                Assert.Equal("", Ui.Status(form));
                 Assert.False(Ui.Run(() => Ui.Field<Button>(form, "btnWritePLC").Enabled));
             }
             finally

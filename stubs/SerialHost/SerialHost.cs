@@ -36,6 +36,21 @@ namespace JKPLC_Programmer.Stubs
             }
         }
 
+        /// <summary>A copy of Application.OpenForms, taken from any thread; empty when it changed meanwhile.</summary>
+        public static Form[] OpenForms()
+        {
+            try
+            {
+                var forms = new Form[Application.OpenForms.Count];
+                ((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
+                return forms;
+            }
+            catch (Exception)
+            {
+                return new Form[0];
+            }
+        }
+
         private static void Watch()
         {
             // Internal members of Mono's System.dll, picked by their parameter types.
@@ -46,17 +61,7 @@ namespace JKPLC_Programmer.Stubs
             while (true)
             {
                 Thread.Sleep(20);
-                Form[] forms;
-                try
-                {
-                    forms = new Form[Application.OpenForms.Count];
-                    ((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
-                }
-                catch (Exception)
-                {
-                    continue;
-                }
-                foreach (Form form in forms)
+                foreach (Form form in OpenForms())
                 {
                     foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance))
                     {
