@@ -8,7 +8,7 @@ namespace JKPLC_Programmer.Tests
 {
     /// <summary>
     /// Runs the forms of the tests on one thread with its own message loop, as Program.Main does,
-    /// and closes every message box the jobs show, from any thread, keeping its text in Boxes.
+    /// and closes every message box the jobs show, from any thread, keeping its text for TakeBoxes.
     /// </summary>
     static class Ui
     {
