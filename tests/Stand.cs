@@ -12,6 +12,16 @@ namespace JKPLC_Programmer.Tests
         public const string Port = "/dev/ttyUSB7";
         static PlcDevice device;
 
+        /// <summary>Steps 1 and 2 with the PLC stand-in running: the model, then the program.</summary>
+        public static Form1 Open(string model, params string[] program)
+        {
+            Device();
+            Form1 form = Ui.Open(model);
+            Xunit.Assert.True(Ui.Load(form, program));
+            Ui.TakeBoxes();
+            return form;
+        }
+
         /// <summary>Step 3: picks the stand-in's port.</summary>
         public static void ChoosePort(Form1 form)
         {

@@ -9,12 +9,9 @@ namespace JKPLC_Programmer.Tests
         [Fact]
         public void ChosenPortNamesTheConnectedModelAndEnablesWrite()
         {
-            Stand.Device();
-            Form1 form = Ui.Open("JKB-16");
+            Form1 form = Stand.Open("JKB-16", "LD X000", "OUT Y000", "END");
             try
             {
-                Ui.Load(form, "LD X000", "OUT Y000", "END");
-                Ui.TakeBoxes();
                 Stand.ChoosePort(form);
                 Assert.True(Ui.WaitFor(() => Ui.Field<Button>(form, "btnWritePLC").Enabled && Ui.Status(form).Contains("PLC model is JKB-16R."), 10));
                 Assert.Contains("PLC is ready.", Ui.Status(form));
@@ -29,12 +26,9 @@ namespace JKPLC_Programmer.Tests
         [Fact]
         public void AnotherModelThanStepOneIsWarned()
         {
-            Stand.Device();
-            Form1 form = Ui.Open("JKCM-16");
+            Form1 form = Stand.Open("JKCM-16", "LD X000", "OUT Y000", "END");
             try
             {
-                Ui.Load(form, "LD X000", "OUT Y000", "END");
-                Ui.TakeBoxes();
                 Stand.ChoosePort(form);
                 Assert.True(Ui.WaitFor(() => Ui.Status(form).Contains("PLC model is JKB-16R."), 10));
                 Assert.Equal("The connected JKB-16R is different from model selection at Step 1! The PLC may not work if you proceed to write.", Ui.WaitForBox(5)[0]);
@@ -48,12 +42,9 @@ namespace JKPLC_Programmer.Tests
         [Fact]
         public void TestPortNeedsAPortAndFindsThePlcReady()
         {
-            Stand.Device();
-            Form1 form = Ui.Open("JKB-16");
+            Form1 form = Stand.Open("JKB-16", "LD X000", "OUT Y000", "END");
             try
             {
-                Ui.Load(form, "LD X000", "OUT Y000", "END");
-                Ui.TakeBoxes();
                 Ui.Run(() => Ui.Call(form, "btnTestPort_Click", null, null));
                 Assert.Equal(new List<string> { "Please select a COM port!\r\n" }, Ui.TakeBoxes());
 

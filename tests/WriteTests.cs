@@ -10,9 +10,7 @@ namespace JKPLC_Programmer.Tests
         /// <summary>Steps 1 to 3 with the PLC stand-in, until the model is shown and Write enabled.</summary>
         static Form1 Ready(params string[] program)
         {
-            Stand.Device();
-            Form1 form = Ui.Open("JKB-16");
-            Assert.True(Ui.Load(form, program));
+            Form1 form = Stand.Open("JKB-16", program);
             Stand.ChoosePort(form);
             Assert.True(Ui.WaitFor(() => Ui.Field<Button>(form, "btnWritePLC").Enabled && Ui.Status(form).Contains("PLC model is JKB-16R."), 10));
             Ui.TakeBoxes();
