@@ -442,9 +442,7 @@ namespace JKPLC_Programmer
                         reMsg = String.Format("[ {0}   {1}{2} ] value out of range 0 < {1} < {3}, Please Check File.\r\n", v1, v2, n, range);
                         break;
                     case 1:
-                        // For number 1, the English and Traditional Chinese branches give the same
-                        // Simplified Chinese text as languagetype 0.
-                        reMsg = String.Format("{0} 指令第 {2} 位可使用元件为 {1}", v1, v2, n);
+                        reMsg = String.Format("{0} instruction operand {2} can use elements {1}", v1, v2, n);
                         break;
                 }
             }
@@ -456,7 +454,7 @@ namespace JKPLC_Programmer
                         reMsg = String.Format("[ {0}   {1}{2} ]值超出範圍 0 < {1} < {3} , 請檢查文件.\r\n", v1, v2, n, range);
                         break;
                     case 1:
-                        reMsg = String.Format("{0} 指令第 {2} 位可使用元件为 {1}", v1, v2, n);
+                        reMsg = String.Format("{0} 指令第 {2} 位可使用元件為 {1}", v1, v2, n);
                         break;
                 }
             }

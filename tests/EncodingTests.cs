@@ -43,7 +43,7 @@ namespace JKPLC_Programmer.Tests
             Assert.Equal("28 00 0A 80 00 80 00 86 00 86", Convert("JKB-16", "MOV K10 D0"));
             Ui.TakeBoxes();
             Assert.Null(Convert("JKB-16", "MOV D0 K10"));
-            Assert.Equal(new List<string> { "MOV 指令第 2 位可使用元件为 D、C、T" }, Ui.TakeBoxes());
+            Assert.Equal(new List<string> { "MOV instruction operand 2 can use elements D、C、T" }, Ui.TakeBoxes());
         }
 
         [Fact]
