@@ -1071,8 +1071,10 @@ namespace JKPLC_Programmer
                         {
                             if(StartValueZ>decVale)
                             {
-                                // This returns false without showing any warning. The two opcode
-                                // entries, and the first operand when i is 2, remain in the list.
+                                // The end below the start is shown as a format error. The two
+                                // opcode entries and the first operand remain in the list.
+                                temp = mulitMsg.MessageLanguage(languageS, 0, La[0], La[i]);
+                                ErrvalueRange(temp);
                                 return false;
                             }
                         }
@@ -1094,10 +1096,17 @@ namespace JKPLC_Programmer
                                         flag = false;
                                     }
                                 }
-                                else if (elemtype == "M" || elemtype == "D")
+                                else if (elemtype == "M")
                                 {
-                                    // M here is checked against the D range of 0 to 8255, not the
-                                    // two bands in m_range.
+                                    if (!m_range(decVale))
+                                    {
+                                        deckVule = 3071;
+                                        kflag = false;
+                                        flag = false;
+                                    }
+                                }
+                                else if (elemtype == "D")
+                                {
                                     if (!dm_range(decVale))
                                     {
                                         deckVule = 8255;

@@ -34,7 +34,11 @@ namespace JKPLC_Programmer.Tests
         public void ZrstEncodesBothEndsInOrder()
         {
             Assert.Equal("60 00 00 84 08 80 64 84 08 80", Convert("JKB-16", "ZRST M0 M100"));
+            Ui.TakeBoxes();
             Assert.Null(Convert("JKB-16", "ZRST M100 M0"));
+            Assert.Null(Convert("JKB-16", "ZRST M0 M5000"));
+            Assert.Equal(new List<string> { "The PLC ZRST M0 is Error, Please Check File.\r\n",
+                "[ ZRST   M5000 ] value out of range 0 < M < 3071, Please Check File.\r\n" }, Ui.TakeBoxes());
         }
 
         [Fact]
