@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace JKPLC_Programmer
 {
@@ -49,9 +50,9 @@ namespace JKPLC_Programmer
                 MenuStrip ctrl = (MenuStrip)control;
                 if (ctrl.Items.Count > 0)
                 {
-                    // Every top-level menu item is cast to ToolStripMenuItem, so a separator or
-                    // other ToolStripItem at this level throws InvalidCastException.
-                    foreach (ToolStripMenuItem Lv1 in ctrl.Items)
+                    // Only the menu items at this level are walked; a separator or other
+                    // ToolStripItem is passed over.
+                    foreach (ToolStripMenuItem Lv1 in ctrl.Items.OfType<ToolStripMenuItem>())
                     {
                         LoadingLanguage(Lv1, resources);
                     }
@@ -85,9 +86,9 @@ namespace JKPLC_Programmer
                 ToolStripMenuItem LVLItem = item;
                 if (LVLItem.DropDownItems.Count > 0)
                 {
-                    // Drop-down children are cast to ToolStripMenuItem as well, so a
-                    // ToolStripSeparator in a submenu throws InvalidCastException.
-                    foreach (ToolStripMenuItem menu in LVLItem.DropDownItems)
+                    // Drop-down children are walked the same way, passing over a
+                    // ToolStripSeparator in a submenu.
+                    foreach (ToolStripMenuItem menu in LVLItem.DropDownItems.OfType<ToolStripMenuItem>())
                     {
                         LoadingLanguage(menu, resources);
 

@@ -23,5 +23,23 @@ namespace JKPLC_Programmer.Tests
                 }
             });
         }
+
+        [Fact]
+        public void LanguageIsAppliedPastMenuSeparators()
+        {
+            Ui.Run(() =>
+            {
+                using (var form = new System.Windows.Forms.Form())
+                {
+                    var menu = new System.Windows.Forms.MenuStrip();
+                    var file = new System.Windows.Forms.ToolStripMenuItem("File");
+                    file.DropDownItems.Add(new System.Windows.Forms.ToolStripSeparator());
+                    menu.Items.Add(new System.Windows.Forms.ToolStripSeparator());
+                    menu.Items.Add(file);
+                    form.Controls.Add(menu);
+                    new MulitLanguage().LoadLanguage(form, typeof(Form1));
+                }
+            });
+        }
     }
 }
