@@ -1486,8 +1486,8 @@ namespace JKPLC_Programmer
             //暫停線程          
             System.Threading.Thread.Sleep(200);
             // The 200 ms wait before reading lets a whole reply gather. Every test below reads
-            // fixed positions from the start of the buffer, so the first five characters must be
-            // there when the read happens.
+            // fixed positions from the start of the buffer; a model reply with fewer than five
+            // characters there waits for the next read.
             string inData = serialPort1.ReadExisting();
             // inBuffer is cleared only where a reply is recognised. Unrecognised bytes stay, and
             // the next read is appended after them, so index 0 still points at the older data.
@@ -1520,6 +1520,10 @@ namespace JKPLC_Programmer
                 // variant. The fifth separates the two model families ('2' or '3'). The F65E reply
                 // is matched on its own.
                 case 1: //開始 SOLLAZO 指令
+                    if (cAllData.Length < 5 && cAllData[0] == 0x02)
+                    {
+                        break;
+                    }
                     if (cAllData[0] == 0x02 && cAllData[1] == 'F' && cAllData[2] == '6' && cAllData[3] == '5' && cAllData[4] == 'E')
                     {
                         RespString = mulitMsg.MessageLanguage(languageS, 4, "JK16");//連接l裝置成功,可以下載

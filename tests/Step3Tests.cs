@@ -1,5 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.IO.Ports;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
+using JKPLC_Programmer.Stubs;
 using Xunit;
 
 namespace JKPLC_Programmer.Tests
@@ -15,6 +21,47 @@ namespace JKPLC_Programmer.Tests
                 Stand.ChoosePort(form);
                 Assert.True(Ui.WaitFor(() => Ui.Field<Button>(form, "btnWritePLC").Enabled && Ui.Status(form).Contains("PLC model is JKB-16R."), 10));
                 Assert.Contains("PLC is ready.", Ui.Status(form));
+                Assert.Empty(Ui.TakeBoxes());
+            }
+            finally
+            {
+                Ui.Close(form);
+            }
+        }
+
+        [DllImport("libc")]
+        static extern IntPtr write(int fd, byte[] buffer, IntPtr count);
+
+        static void Send(int fd, string text)
+        {
+            byte[] bytes = Encoding.ASCII.GetBytes(text);
+            write(fd, bytes, (IntPtr)bytes.Length);
+        }
+
+        [Fact]
+        public void ModelReplyReadInPartWaitsForTheRest()
+        {
+            // A line whose far end the test writes itself, and a form that is not shown, so the
+            // serial-events host leaves its port to the test, which raises the event as each part comes.
+            Ui.TakeBoxes();
+            var line = new PlcDevice("B042");
+            line.Start("/dev/ttyUSB8");
+            int far = Ui.Field<int>(line, "master");
+            Form1 form = Ui.Run(() => new Form1(new[] { "1" }));
+            try
+            {
+                SerialPort port = Ui.Field<SerialPort>(form, "serialPort1");
+                port.PortName = "/dev/ttyUSB8";
+                port.Open();
+                typeof(Form1).GetField("plcModelSelected", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, "JKB-16");
+                typeof(Form1).GetField("CmdStep", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, 1);
+
+                Send(far, "\u0002B0");
+                Ui.Call(form, "serialPort1_DataReceived", null, null);
+                Assert.Equal("", Ui.Field<string>(form, "plcModelConnected"));
+                Send(far, "42\u0003DB");
+                Ui.Call(form, "serialPort1_DataReceived", null, null);
+                Assert.Equal("JKB-16R", Ui.Field<string>(form, "plcModelConnected"));
                 Assert.Empty(Ui.TakeBoxes());
             }
             finally
