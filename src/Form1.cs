@@ -1761,15 +1761,19 @@ namespace JKPLC_Programmer
                     break;
 
                 case 9:  //compare
+                    // A long reply comes over more than one read: until its ETX and two check
+                    // characters are in, it waits in inBuffer for the rest.
+                    if (cAllData[0] == 0x02 && (inBuffer.IndexOf((char)0x03) < 0 || inBuffer.IndexOf((char)0x03) > inBuffer.Length - 3))
+                    {
+                        break;
+                    }
                     if (cAllData[0] == 0x02)
                     {
                         string combomand = string.Join("", lstResult);
                         // The reply is compared as text with the joined lstResult after dropping
                         // the first character and the last three (ETX and two check characters).
-                        // STX + "0A80" + ETX + two check characters leaves "0A80". inData is used,
-                        // not inBuffer, so the whole reply must arrive in one read, and a reply
-                        // under 4 characters makes Substring throw.
-                        string returndata = inData.Substring(1, inData.Length - 4);
+                        // STX + "0A80" + ETX + two check characters leaves "0A80".
+                        string returndata = inBuffer.Substring(1, inBuffer.Length - 4);
 
                         if (string.Equals(combomand, returndata))
                         {

@@ -17,11 +17,12 @@ namespace JKPLC_Programmer.Tests
             return form;
         }
 
+        /// <summary>Four frames; Verify's reply, of almost 500 characters, comes over more than one read.</summary>
         [Fact]
-        public void ProgramOfTwoFramesIsWrittenAndVerified()
+        public void ProgramOfFourFramesIsWrittenAndVerified()
         {
             var program = new List<string>();
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < 60; i++)
             {
                 program.Add("LD X00" + (i % 8));
                 program.Add("OUT Y00" + (i % 8));
@@ -31,7 +32,7 @@ namespace JKPLC_Programmer.Tests
             try
             {
                 List<string> codes = Ui.Field<List<string>>(form, "lstResult");
-                Assert.True(codes.Count > 64);
+                Assert.True(codes.Count > 192 && codes.Count < 256);
                 Ui.Run(() => Ui.Call(form, "btnWritePLC_Click", null, null));
                 Assert.True(Ui.WaitFor(() => Ui.Status(form).Contains("100% program done.") && Ui.Field<Button>(form, "btnValidate").Enabled, 40));
                 Assert.True(Ui.WaitFor(() => Stand.Device().Read(0x805C, codes.Count) == string.Join("", codes), 5));

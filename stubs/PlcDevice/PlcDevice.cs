@@ -14,7 +14,8 @@ namespace JKPLC_Programmer.Stubs
     /// read (0E2A) with its model word and program-area reads (E01 from 805C) from its memory,
     /// stores every E11 write, and answers no other read. After E7760E, which ends the write start
     /// sequence, it stays silent until B closes the download; outside a download it ACKs each E11,
-    /// E8760E and B. A frame whose sum is wrong is dropped.
+    /// E8760E and B. A frame whose sum is wrong is dropped. It answers at the pace of the
+    /// program's 19200-baud line.
     /// </summary>
     public class PlcDevice
     {
@@ -209,9 +210,19 @@ namespace JKPLC_Programmer.Stubs
             return string.Format("{0:X2}", sum & 0xFF);
         }
 
+        /// <summary>
+        /// Writes at about the pace of the program's 19200-baud line, 16 characters of ten bits
+        /// each 8 ms, so a long reply reaches the program over more than one read, as a PLC's does.
+        /// </summary>
         private void Send(byte[] bytes)
         {
-            write(master, bytes, (IntPtr)bytes.Length);
+            for (int i = 0; i < bytes.Length; i += 16)
+            {
+                byte[] piece = new byte[Math.Min(16, bytes.Length - i)];
+                Array.Copy(bytes, i, piece, 0, piece.Length);
+                write(master, piece, (IntPtr)piece.Length);
+                Thread.Sleep(8);
+            }
         }
 
         /// <summary>Arguments: the model word (default B042) and the port path (default /dev/ttyUSB0).</summary>
