@@ -463,19 +463,19 @@ namespace JKPLC_Programmer
         }
 
         /// <summary>
-        /// The line number is i + 1, so i is a zero-based source line index; La holds that line's
-        /// tokens and is joined with tabs.
+        /// The line number is i + 1, so i is a zero-based source line index; instruction holds that
+        /// line's tokens and is joined with tabs.
         /// </summary>
-        public String MessageLanguage(int languagetype, int mtype, int i, String[] La)
+        public String MessageLanguage(int languagetype, int mtype, int i, String[] instruction)
         {
             String reMsg = "";
 
             if (languagetype == 0 && mtype == 0)
-                reMsg = (i + 1).ToString() + "行: " + String.Join("\t", La) + " 超出八进制范围.\r\n" + Environment.NewLine;
+                reMsg = (i + 1).ToString() + "行: " + String.Join("\t", instruction) + " 超出八进制范围.\r\n" + Environment.NewLine;
             if (languagetype == 1 && mtype == 0)
-                reMsg = "LINE" + (i + 1).ToString() + ": " + String.Join("\t", La) + " is out of octal range.\r\n" + Environment.NewLine;
+                reMsg = "LINE" + (i + 1).ToString() + ": " + String.Join("\t", instruction) + " is out of octal range.\r\n" + Environment.NewLine;
             if (languagetype == 2 && mtype == 0)
-                reMsg = (i + 1).ToString() + "行: " + String.Join("\t", La) + " 超出八進制範圍.\r\n" + Environment.NewLine;
+                reMsg = (i + 1).ToString() + "行: " + String.Join("\t", instruction) + " 超出八進制範圍.\r\n" + Environment.NewLine;
 
             return reMsg;
         }
@@ -484,7 +484,7 @@ namespace JKPLC_Programmer
         /// Line-level messages: number 0 gives a range v1 to v2, and numbers 1 and 2 name the bad
         /// operand v1 on a new line after the echoed source line.
         /// </summary>
-        public String MessageLanguage(int languagetype, int mtype, int i, String[] La, String v1, String v2)
+        public String MessageLanguage(int languagetype, int mtype, int i, String[] instruction, String v1, String v2)
         {
             String reMsg = "";
             if (languagetype == 0)
@@ -492,13 +492,13 @@ namespace JKPLC_Programmer
                 switch (mtype)
                 {
                     case 0:
-                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", La) + " 不在 " + v1 + " - " + v2 + "范围内.\r\n";
+                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", instruction) + " 不在 " + v1 + " - " + v2 + "范围内.\r\n";
                         break;
                     case 1:
-                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", La) + Environment.NewLine + v1 + " 值非数值\r\n";
+                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", instruction) + Environment.NewLine + v1 + " 值非数值\r\n";
                         break;
                     case 2:
-                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", La) + Environment.NewLine + v1 + " 数据有误\r\n";
+                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", instruction) + Environment.NewLine + v1 + " 数据有误\r\n";
                         break;
                 }
 
@@ -508,13 +508,13 @@ namespace JKPLC_Programmer
                 switch (mtype)
                 {
                     case 0:
-                        reMsg = "LINE" + (i + 1).ToString() + ": " + String.Join("\t", La) + " is not within " + v1 + " - " + v2 + ".\r\n";
+                        reMsg = "LINE" + (i + 1).ToString() + ": " + String.Join("\t", instruction) + " is not within " + v1 + " - " + v2 + ".\r\n";
                         break;
                     case 1:
-                        reMsg = "LINE" + (i + 1).ToString() + ": " + String.Join("\t", La) + Environment.NewLine + v1 + " Value is Non-numeric\r\n";
+                        reMsg = "LINE" + (i + 1).ToString() + ": " + String.Join("\t", instruction) + Environment.NewLine + v1 + " Value is Non-numeric\r\n";
                         break;
                     case 2:
-                        reMsg = "LINE" + (i + 1).ToString() + ": " + String.Join("\t", La) + Environment.NewLine + v1 + " Error in data\r\n";
+                        reMsg = "LINE" + (i + 1).ToString() + ": " + String.Join("\t", instruction) + Environment.NewLine + v1 + " Error in data\r\n";
                         break;
                 }
             }
@@ -523,13 +523,13 @@ namespace JKPLC_Programmer
                 switch (mtype)
                 {
                     case 0:
-                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", La) + " 不在 " + v1 + " - " + v2 + "範圍內.\r\n";
+                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", instruction) + " 不在 " + v1 + " - " + v2 + "範圍內.\r\n";
                         break;
                     case 1:
-                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", La) + Environment.NewLine + v1 + " 值非數值\r\n";
+                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", instruction) + Environment.NewLine + v1 + " 值非數值\r\n";
                         break;
                     case 2:
-                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", La) + Environment.NewLine + v1 + " 數據有誤\r\n";
+                        reMsg = (i + 1).ToString() + "行: " + String.Join("\t", instruction) + Environment.NewLine + v1 + " 數據有誤\r\n";
                         break;
                 }
             }

@@ -45,21 +45,21 @@ namespace JKPLC_Programmer
         /// 将PLC_Protocol转换为字节码
         /// </summary>
         /// <returns></returns>
-        public bool Instruction_Conversion(string[] La, int languageS, ref List<string> lstResult)
+        public bool Instruction_Conversion(string[] instruction, int languageS, ref List<string> lstResult)
         {
             // This reset is needed because the field keeps false from the previous failed call.
             flag = true;
-            // kflag marks a range failure, and deckVule then holds the upper limit quoted in the
+            // kflag marks a range failure, and limitValue then holds the upper limit quoted in the
             // warning. comm marks an operand letter that is not allowed at this position, and v
             // then holds the allowed letters. Neither is reset between operands, because any
             // failure returns at once.
             bool kflag = true;
-            int deckVule = 0;
+            int limitValue = 0;
             bool comm = true;
             string v = null;
 
             string s = null;
-            switch (La[0])
+            switch (instruction[0])
             {
                 case "PLSY":
                     // Pulse output is refused on small models before any bytes are added, so the
@@ -72,22 +72,22 @@ namespace JKPLC_Programmer
                     lstResult.Add("82");
                     lstResult.Add("00");
 
-                    for (int i = 1; i < La.Length; i++)
+                    for (int i = 1; i < instruction.Length; i++)
                     {
                         string temp = "";
                         // The letter and the number are split before the ";" test, so a terminator
                         // item still goes through Substring(1) and yields an empty string.
-                        string elemtype = La[i].Substring(0, 1);
-                        string strVale = La[i].Substring(1);
+                        string elemtype = instruction[i].Substring(0, 1);
+                        string strValue = instruction[i].Substring(1);
 
-                        int decVale;
+                        int decValue;
                         if (elemtype == ";")
                         {
                             break;
                         }
-                        else if (!int.TryParse(strVale, out decVale))
+                        else if (!int.TryParse(strValue, out decValue))
                         {
-                            temp = mulitMsg.MessageLanguage(languageS, 0, La[0], La[i]);
+                            temp = mulitMsg.MessageLanguage(languageS, 0, instruction[0], instruction[i]);
                             ErrvalueRange(temp);
                             return false;
                         }
@@ -101,18 +101,18 @@ namespace JKPLC_Programmer
                             case 2:
                                 if (elemtype == "K")
                                 {
-                                    if (!k_range(decVale))
+                                    if (!k_range(decValue))
                                     {
-                                        deckVule = 32767;
+                                        limitValue = 32767;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -130,7 +130,7 @@ namespace JKPLC_Programmer
                                     string str = "";
                                     // str receives the list of allowed outputs for this model and
                                     // is inserted into the warning.
-                                    if (!y_range(decVale, modeltype, ref str))
+                                    if (!y_range(decValue, modeltype, ref str))
                                     {
                                         temp = mulitMsg.MessageLanguage(languageS, 1, modeltype, str);
                                         ErrvalueRange(temp);
@@ -156,11 +156,11 @@ namespace JKPLC_Programmer
                         {
                             if (!kflag)
                             {
-                                ErrvalueRange(languageS, 0, decVale, La[0], elemtype, deckVule);
+                                ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
                             if (!comm)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, La[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
                                 ErrvalueRange(temp);
                             }
                             return false;
@@ -168,7 +168,7 @@ namespace JKPLC_Programmer
 
                         // An operand is appended only after it passes every check, so the list
                         // never holds a partially checked operand.
-                        Plc.Add_value(elemtype, decVale, ref lstResult);
+                        Plc.Add_value(elemtype, decValue, ref lstResult);
                     }
 
                     break;
@@ -181,22 +181,22 @@ namespace JKPLC_Programmer
 
                     lstResult.Add("84");
                     lstResult.Add("00");
-                    // As in PLSY, this loop runs to the end of La, so an item after the third
-                    // operand is also read. Only ";" ends the loop cleanly there.
-                    for (int i = 1; i < La.Length; i++)
+                    // As in PLSY, this loop runs to the end of instruction, so an item after the
+                    // third operand is also read. Only ";" ends the loop cleanly there.
+                    for (int i = 1; i < instruction.Length; i++)
                     {
                         string temp = "";
-                        string elemtype = La[i].Substring(0, 1);
-                        string strVale = La[i].Substring(1);
+                        string elemtype = instruction[i].Substring(0, 1);
+                        string strValue = instruction[i].Substring(1);
 
-                        int decVale;
+                        int decValue;
                         if (elemtype == ";")
                         {
                             break;
                         }
-                        else if (!int.TryParse(strVale, out decVale))
+                        else if (!int.TryParse(strValue, out decValue))
                         {
-                            temp = mulitMsg.MessageLanguage(languageS, 0, La[0], La[i]);
+                            temp = mulitMsg.MessageLanguage(languageS, 0, instruction[0], instruction[i]);
                             ErrvalueRange(temp);
                             return false;
                         }
@@ -207,18 +207,18 @@ namespace JKPLC_Programmer
                             case 2:
                                 if (elemtype == "K")
                                 {
-                                    if (!k_range(decVale))
+                                    if (!k_range(decValue))
                                     {
-                                        deckVule = 32767;
+                                        limitValue = 32767;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -234,7 +234,7 @@ namespace JKPLC_Programmer
                                 if (elemtype == "Y")
                                 {
                                     string str = "";
-                                    if (!y_range(decVale, modeltype, ref str))
+                                    if (!y_range(decValue, modeltype, ref str))
                                     {
                                         // Message index 1 takes the model and the allowed
                                         // outputs, as in PLSY.
@@ -260,17 +260,17 @@ namespace JKPLC_Programmer
                         {
                             if (!kflag)
                             {
-                                ErrvalueRange(languageS, 0, decVale, La[0], elemtype, deckVule);
+                                ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
                             if (!comm)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, La[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
                                 ErrvalueRange(temp);
                             }
                             return false;
                         }
 
-                        Plc.Add_value(elemtype, decVale, ref lstResult);
+                        Plc.Add_value(elemtype, decValue, ref lstResult);
                     }
 
                     break;
@@ -281,20 +281,20 @@ namespace JKPLC_Programmer
                     lstResult.Add("28");
                     lstResult.Add("00");
 
-                    for (int i = 1; i < La.Length; i++)
+                    for (int i = 1; i < instruction.Length; i++)
                     {
                         string temp = "";
-                        string elemtype = La[i].Substring(0, 1);
-                        string strVale = La[i].Substring(1);
+                        string elemtype = instruction[i].Substring(0, 1);
+                        string strValue = instruction[i].Substring(1);
 
-                        int decVale;
+                        int decValue;
                         if (elemtype == ";")
                         {
                             break;
                         }
-                        else if (!int.TryParse(strVale, out decVale))
+                        else if (!int.TryParse(strValue, out decValue))
                         {
-                            temp = mulitMsg.MessageLanguage(languageS, 0, La[0], La[i]);
+                            temp = mulitMsg.MessageLanguage(languageS, 0, instruction[0], instruction[i]);
                             // A parse failure shows its warning directly here rather than through
                             // ErrvalueRange, with the same title and icon.
                             System.Windows.Forms.MessageBox.Show(temp, "WARNING", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -305,9 +305,9 @@ namespace JKPLC_Programmer
                             case 1:
                                 if (elemtype == "K")
                                 {
-                                    if (!k_range(decVale))
+                                    if (!k_range(decValue))
                                     {
-                                        deckVule = 32767;
+                                        limitValue = 32767;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -315,9 +315,9 @@ namespace JKPLC_Programmer
                                 }
                                 else if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -325,9 +325,9 @@ namespace JKPLC_Programmer
                                 }
                                 else if (elemtype == "C" || elemtype == "T")
                                 {
-                                    if (!tc_range(decVale))
+                                    if (!tc_range(decValue))
                                     {
-                                        deckVule = 255;
+                                        limitValue = 255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -343,18 +343,18 @@ namespace JKPLC_Programmer
                             case 2:
                                 if (elemtype == "T" || elemtype == "C")
                                 {
-                                    if (!tc_range(decVale))
+                                    if (!tc_range(decValue))
                                     {
-                                        deckVule = 255;
+                                        limitValue = 255;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -376,16 +376,16 @@ namespace JKPLC_Programmer
                         {
                             if (!kflag)
                             {
-                                ErrvalueRange(languageS, 0, decVale, La[0], elemtype, deckVule);
+                                ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
                             if (!comm)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, La[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
                                 ErrvalueRange(temp);
                             }
                             return false;
                         }
-                        Plc.Add_value(elemtype, decVale, ref lstResult);
+                        Plc.Add_value(elemtype, decValue, ref lstResult);
                     }
                     break;
                 case "CMPP":
@@ -394,11 +394,11 @@ namespace JKPLC_Programmer
                     s = "";
                     // The opcode comes from the shared DandP table. If the mnemonic is missing
                     // from that table, TryGetValue leaves s null and a null entry is added.
-                    Plc.DandP.TryGetValue(La[0], out s);
+                    Plc.DandP.TryGetValue(instruction[0], out s);
                     lstResult.Add(s);
                     // The mode entry is "10" for the pulse form CMPP and "00" for CMP and DCMP.
                     // The same rule applies to the other P-suffixed mnemonics below.
-                    if (La[0] == "CMPP")
+                    if (instruction[0] == "CMPP")
                     {
                         lstResult.Add("10");
                     }
@@ -406,19 +406,19 @@ namespace JKPLC_Programmer
                     {
                         lstResult.Add("00");
                     }
-                    for (int i = 1; i < La.Length; i++)
+                    for (int i = 1; i < instruction.Length; i++)
                     {
                         string temp = "";
-                        string elemtype = La[i].Substring(0, 1);
-                        string strVale = La[i].Substring(1);
-                        int decVale;
+                        string elemtype = instruction[i].Substring(0, 1);
+                        string strValue = instruction[i].Substring(1);
+                        int decValue;
                         if (elemtype == ";")
                         {
                             break;
                         }
-                        else if (!int.TryParse(strVale, out decVale))
+                        else if (!int.TryParse(strValue, out decValue))
                         {
-                            temp = mulitMsg.MessageLanguage(languageS, 0, La[0], La[i]);
+                            temp = mulitMsg.MessageLanguage(languageS, 0, instruction[0], instruction[i]);
                             MessageBox.Show(temp, "WARNING", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return false;
                         }
@@ -431,27 +431,27 @@ namespace JKPLC_Programmer
                             case 2:
                                 if (elemtype == "K")
                                 {
-                                    if (!k_range(decVale))
+                                    if (!k_range(decValue))
                                     {
-                                        deckVule = 32767;
+                                        limitValue = 32767;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "C" || elemtype == "T")
                                 {
-                                    if (!tc_range(decVale))
+                                    if (!tc_range(decValue))
                                     {
-                                        deckVule = 255;
+                                        limitValue = 255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -467,28 +467,28 @@ namespace JKPLC_Programmer
                                 if (elemtype == "Y")
                                 {
                                     // This failure uses its own message with the mnemonic only and
-                                    // returns at once, so deckVule is not used for Y here.
-                                    if (!y_logicRange(decVale, 0))
+                                    // returns at once, so limitValue is not used for Y here.
+                                    if (!y_logicRange(decValue, 0))
                                     {
-                                        temp = mulitMsg.MessageLanguage(languageS, 9, La[0]);
+                                        temp = mulitMsg.MessageLanguage(languageS, 9, instruction[0]);
                                         ErrvalueRange(temp);
                                         return false;
                                     }
                                 }
                                 else if (elemtype == "M")
                                 {
-                                    if (!m_range(decVale))
+                                    if (!m_range(decValue))
                                     {
-                                        deckVule = 3071;
+                                        limitValue = 3071;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "S")
                                 {
-                                    if (!s_range(decVale))
+                                    if (!s_range(decValue))
                                     {
-                                        deckVule = 999;
+                                        limitValue = 999;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -510,20 +510,20 @@ namespace JKPLC_Programmer
                         {
                             if (!kflag)
                             {
-                                ErrvalueRange(languageS, 0, decVale, La[0], elemtype, deckVule);
+                                ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
                             if (!comm)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, La[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
                                 ErrvalueRange(temp);
                             }
                             return false;
                         }
-                        Plc.Add_value(elemtype, decVale, ref lstResult);
+                        Plc.Add_value(elemtype, decValue, ref lstResult);
                         // For the D form, four extra entries follow every operand, including the
                         // result bit. For example, DCMP with three operands adds 2 + 3 × (operand
                         // size + 4) entries.
-                        if (La[0] == "DCMP")
+                        if (instruction[0] == "DCMP")
                         {
                             lstResult.Add("00");
                             lstResult.Add("80");
@@ -536,9 +536,9 @@ namespace JKPLC_Programmer
                 case "DZCP":
                 case "ZCP":
                     s = "";
-                    Plc.DandP.TryGetValue(La[0], out s);
+                    Plc.DandP.TryGetValue(instruction[0], out s);
                     lstResult.Add(s);
-                    if (La[0] == "ZCPP")
+                    if (instruction[0] == "ZCPP")
                     {
                         lstResult.Add("10");
                     }
@@ -548,19 +548,19 @@ namespace JKPLC_Programmer
                     }
                     // ZCP takes a lower bound, an upper bound and a value, each K, D, C or T,
                     // followed by a result bit that is Y, M or S.
-                    for (int i = 1; i < La.Length; i++)
+                    for (int i = 1; i < instruction.Length; i++)
                     {
                         string temp = "";
-                        string elemtype = La[i].Substring(0, 1);
-                        string strVale = La[i].Substring(1);
-                        int decVale;
+                        string elemtype = instruction[i].Substring(0, 1);
+                        string strValue = instruction[i].Substring(1);
+                        int decValue;
                         if (elemtype == ";")
                         {
                             break;
                         }
-                        else if (!int.TryParse(strVale, out decVale))
+                        else if (!int.TryParse(strValue, out decValue))
                         {
-                            temp = mulitMsg.MessageLanguage(languageS, 0, La[0], La[i]);
+                            temp = mulitMsg.MessageLanguage(languageS, 0, instruction[0], instruction[i]);
                             MessageBox.Show(temp, "WARNING", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return false;
                         }
@@ -571,27 +571,27 @@ namespace JKPLC_Programmer
                             case 3:
                                 if (elemtype == "K")
                                 {
-                                    if (!k_range(decVale))
+                                    if (!k_range(decValue))
                                     {
-                                        deckVule = 32767;
+                                        limitValue = 32767;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "C" || elemtype == "T")
                                 {
-                                    if (!tc_range(decVale))
+                                    if (!tc_range(decValue))
                                     {
-                                        deckVule = 255;
+                                        limitValue = 255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -610,29 +610,29 @@ namespace JKPLC_Programmer
                             case 4:
                                 if (elemtype == "Y")
                                 {
-                                    if (!y_logicRange(decVale, 0))
+                                    if (!y_logicRange(decValue, 0))
                                     {
                                         // Unlike CMP, a Y out of range here goes through the
                                         // common range warning, which quotes 377 as the limit.
-                                        deckVule = 377;
+                                        limitValue = 377;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "M")
                                 {
-                                    if (!m_range(decVale))
+                                    if (!m_range(decValue))
                                     {
-                                        deckVule = 3071;
+                                        limitValue = 3071;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "S")
                                 {
-                                    if (!s_range(decVale))
+                                    if (!s_range(decValue))
                                     {
-                                        deckVule = 999;
+                                        limitValue = 999;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -655,20 +655,20 @@ namespace JKPLC_Programmer
                         {
                             if (!kflag)
                             {
-                                ErrvalueRange(languageS, 0, decVale, La[0], elemtype, deckVule);
+                                ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
                             if (!comm)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, La[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
                                 ErrvalueRange(temp);
                             }
                             return false;
                         }
 
-                        Plc.Add_value(elemtype, decVale, ref lstResult);
+                        Plc.Add_value(elemtype, decValue, ref lstResult);
                         // As with DCMP, the D form adds four extra entries after each operand, the
                         // result bit included.
-                        if (La[0] == "DZCP")
+                        if (instruction[0] == "DZCP")
                         {
                             lstResult.Add("00");
                             lstResult.Add("80");
@@ -690,11 +690,11 @@ namespace JKPLC_Programmer
                 case "SUB":
                 case "DIV":
                     s = "";
-                    Plc.DandP.TryGetValue(La[0], out s);
+                    Plc.DandP.TryGetValue(instruction[0], out s);
                     lstResult.Add(s);
                     // The P-suffixed arithmetic forms get mode "10", and all others get "00". The
                     // opcode itself comes from DandP.
-                    if (La[0] == "ADDP" || La[0] == "SUBP" || La[0] == "MULP" || La[0] == "DIVP")
+                    if (instruction[0] == "ADDP" || instruction[0] == "SUBP" || instruction[0] == "MULP" || instruction[0] == "DIVP")
                     {
                         lstResult.Add("10");
                     }
@@ -702,19 +702,19 @@ namespace JKPLC_Programmer
                     {
                         lstResult.Add("00");
                     }
-                    for (int i = 1; i < La.Length; i++)
+                    for (int i = 1; i < instruction.Length; i++)
                     {
                         string temp = "";
-                        string elemtype = La[i].Substring(0, 1);
-                        string strVale = La[i].Substring(1);
-                        int decVale;
+                        string elemtype = instruction[i].Substring(0, 1);
+                        string strValue = instruction[i].Substring(1);
+                        int decValue;
                         if (elemtype == ";")
                         {
                             break;
                         }
-                        else if (!int.TryParse(strVale, out decVale))
+                        else if (!int.TryParse(strValue, out decValue))
                         {
-                            temp = mulitMsg.MessageLanguage(languageS, 0, La[0], La[i]);
+                            temp = mulitMsg.MessageLanguage(languageS, 0, instruction[0], instruction[i]);
                             MessageBox.Show(temp, "WARNING", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return false;
                         }
@@ -726,27 +726,27 @@ namespace JKPLC_Programmer
                             case 2:
                                 if (elemtype == "K")
                                 {
-                                    if (!k_range(decVale))
+                                    if (!k_range(decValue))
                                     {
-                                        deckVule = 32767;
+                                        limitValue = 32767;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "C" || elemtype == "T")
                                 {
-                                    if (!tc_range(decVale))
+                                    if (!tc_range(decValue))
                                     {
-                                        deckVule = 255;
+                                        limitValue = 255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -762,18 +762,18 @@ namespace JKPLC_Programmer
                             case 3:
                                 if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "C" || elemtype == "T")
                                 {
-                                    if (!tc_range(decVale))
+                                    if (!tc_range(decValue))
                                     {
-                                        deckVule = 255;
+                                        limitValue = 255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -796,20 +796,20 @@ namespace JKPLC_Programmer
                         {
                             if (!kflag)
                             {
-                                ErrvalueRange(languageS, 0, decVale, La[0], elemtype, deckVule);
+                                ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
                             if (!comm)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, La[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
                                 ErrvalueRange(temp);
                             }
                             return false;
                         }
-                        Plc.Add_value(elemtype, decVale, ref lstResult);
+                        Plc.Add_value(elemtype, decValue, ref lstResult);
 
                         // The 32-bit forms add four extra entries after each of the three
                         // operands.
-                        if (La[0] == "DADD" || La[0] == "DSUB" || La[0] == "DMUL" || La[0] == "DDIV")
+                        if (instruction[0] == "DADD" || instruction[0] == "DSUB" || instruction[0] == "DMUL" || instruction[0] == "DDIV")
                         {
                             lstResult.Add("00");
                             lstResult.Add("80");
@@ -825,9 +825,9 @@ namespace JKPLC_Programmer
                 case "INC":
                 case "DEC":
                     s = "";
-                    Plc.DandP.TryGetValue(La[0], out s);
+                    Plc.DandP.TryGetValue(instruction[0], out s);
                     lstResult.Add(s);
-                    if (La[0] == "INCP" || La[0] == "DECP")
+                    if (instruction[0] == "INCP" || instruction[0] == "DECP")
                     {
                         lstResult.Add("10");
                     }
@@ -835,19 +835,19 @@ namespace JKPLC_Programmer
                     {
                         lstResult.Add("00");
                     }
-                    for (int i = 1; i < La.Length; i++)
+                    for (int i = 1; i < instruction.Length; i++)
                     {
                         string temp = "";
-                        string elemtype = La[i].Substring(0, 1);
-                        string strVale = La[i].Substring(1);
-                        int decVale;
+                        string elemtype = instruction[i].Substring(0, 1);
+                        string strValue = instruction[i].Substring(1);
+                        int decValue;
                         if (elemtype == ";")
                         {
                             break;
                         }
-                        else if (!int.TryParse(strVale, out decVale))
+                        else if (!int.TryParse(strValue, out decValue))
                         {
-                            temp = mulitMsg.MessageLanguage(languageS, 0, La[0], La[i]);
+                            temp = mulitMsg.MessageLanguage(languageS, 0, instruction[0], instruction[i]);
                             MessageBox.Show(temp, "WARNING", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return false;
                         }
@@ -858,18 +858,18 @@ namespace JKPLC_Programmer
                             case 1:
                                 if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "C" || elemtype == "T")
                                 {
-                                    if (!tc_range(decVale))
+                                    if (!tc_range(decValue))
                                     {
-                                        deckVule = 255;
+                                        limitValue = 255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -892,18 +892,18 @@ namespace JKPLC_Programmer
                         {
                             if (!kflag)
                             {
-                                ErrvalueRange(languageS, 0, decVale, La[0], elemtype, deckVule);
+                                ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
                             if (!comm)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, La[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
                                 ErrvalueRange(temp);
                             }
                             return false;
                         }
-                        Plc.Add_value(elemtype, decVale, ref lstResult);
+                        Plc.Add_value(elemtype, decValue, ref lstResult);
                         // The 32-bit forms add the four extra entries after their single operand.
-                        if (La[0] == "DINC" || La[0] == "DDEC")
+                        if (instruction[0] == "DINC" || instruction[0] == "DDEC")
                         {
                             lstResult.Add("00");
                             lstResult.Add("80");
@@ -918,32 +918,32 @@ namespace JKPLC_Programmer
                     // Word logic opcodes are fixed here rather than taken from DandP, and every
                     // one gets mode "00". Operands follow the same pattern as ADD: two sources and
                     // one destination that is not a constant.
-                    if (La[0] == "WAND")
+                    if (instruction[0] == "WAND")
                     {
                         lstResult.Add("44");
                     }
-                    else if (La[0] == "WOR")
+                    else if (instruction[0] == "WOR")
                     {
                         lstResult.Add("46");
                     }
-                    else if (La[0] == "WXOR")
+                    else if (instruction[0] == "WXOR")
                     {
                         lstResult.Add("48");
                     }
                     lstResult.Add("00");
-                    for (int i = 1; i < La.Length; i++)
+                    for (int i = 1; i < instruction.Length; i++)
                     {
                         string temp = "";
-                        string elemtype = La[i].Substring(0, 1);
-                        string strVale = La[i].Substring(1);
-                        int decVale;
+                        string elemtype = instruction[i].Substring(0, 1);
+                        string strValue = instruction[i].Substring(1);
+                        int decValue;
                         if (elemtype == ";")
                         {
                             break;
                         }
-                        else if (!int.TryParse(strVale, out decVale))
+                        else if (!int.TryParse(strValue, out decValue))
                         {
-                            temp = mulitMsg.MessageLanguage(languageS, 0, La[0], La[i]);
+                            temp = mulitMsg.MessageLanguage(languageS, 0, instruction[0], instruction[i]);
                             MessageBox.Show(temp, "WARNING", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return false;
                         }
@@ -953,27 +953,27 @@ namespace JKPLC_Programmer
                             case 2:
                                 if (elemtype == "K")
                                 {
-                                    if (!k_range(decVale))
+                                    if (!k_range(decValue))
                                     {
-                                        deckVule = 32767;
+                                        limitValue = 32767;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "C" || elemtype == "T")
                                 {
-                                    if (!tc_range(decVale))
+                                    if (!tc_range(decValue))
                                     {
-                                        deckVule = 255;
+                                        limitValue = 255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -989,18 +989,18 @@ namespace JKPLC_Programmer
                             case 3:
                                 if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "C" || elemtype == "T")
                                 {
-                                    if (!tc_range(decVale))
+                                    if (!tc_range(decValue))
                                     {
-                                        deckVule = 255;
+                                        limitValue = 255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -1023,17 +1023,17 @@ namespace JKPLC_Programmer
                         {
                             if (!kflag)
                             {
-                                ErrvalueRange(languageS, 0, decVale, La[0], elemtype, deckVule);
+                                ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
                             if (!comm)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, La[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
                                 ErrvalueRange(temp);
                             }
                             return false;
                         }
 
-                        Plc.Add_value(elemtype, decVale, ref lstResult);
+                        Plc.Add_value(elemtype, decValue, ref lstResult);
                     }
                     break;
                 case "ZRST":
@@ -1042,21 +1042,21 @@ namespace JKPLC_Programmer
                     // This holds the number of the first operand, so that the second operand can
                     // be checked against it.
                     int StartValueZ=0;
-                    for (int i = 1; i < La.Length; i++)
+                    for (int i = 1; i < instruction.Length; i++)
                     {
                         string temp = "";
-                        int decVale;
+                        int decValue;
 
-                        string elemtype = La[i].Substring(0, 1);
-                        string strVale = La[i].Substring(1);
+                        string elemtype = instruction[i].Substring(0, 1);
+                        string strValue = instruction[i].Substring(1);
 
                         if (elemtype == ";")
                         {
                             break;
                         }
-                        else if (!int.TryParse(strVale, out decVale))
+                        else if (!int.TryParse(strValue, out decValue))
                         {
-                            temp = mulitMsg.MessageLanguage(languageS, 0, La[0], La[i]);
+                            temp = mulitMsg.MessageLanguage(languageS, 0, instruction[0], instruction[i]);
                             ErrvalueRange(temp);
                             return false;
                         }
@@ -1065,15 +1065,15 @@ namespace JKPLC_Programmer
                         // fails, and Y7 followed by M9 passes this test.
                         if(i==1)
                         {
-                            StartValueZ=decVale;
+                            StartValueZ=decValue;
                         }
                         else
                         {
-                            if(StartValueZ>decVale)
+                            if(StartValueZ>decValue)
                             {
                                 // The end below the start is shown as a format error. The two
                                 // opcode entries and the first operand remain in the list.
-                                temp = mulitMsg.MessageLanguage(languageS, 0, La[0], La[i]);
+                                temp = mulitMsg.MessageLanguage(languageS, 0, instruction[0], instruction[i]);
                                 ErrvalueRange(temp);
                                 return false;
                             }
@@ -1089,45 +1089,45 @@ namespace JKPLC_Programmer
                                 {
                                     // The second argument does not change the result as shown. The
                                     // octal digit test and the 377 limit apply the same way.
-                                    if (!y_logicRange(decVale, 1))
+                                    if (!y_logicRange(decValue, 1))
                                     {
-                                        deckVule = 377;
+                                        limitValue = 377;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "M")
                                 {
-                                    if (!m_range(decVale))
+                                    if (!m_range(decValue))
                                     {
-                                        deckVule = 3071;
+                                        limitValue = 3071;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "D")
                                 {
-                                    if (!dm_range(decVale))
+                                    if (!dm_range(decValue))
                                     {
-                                        deckVule = 8255;
+                                        limitValue = 8255;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "S")
                                 {
-                                    if (!s_range(decVale))
+                                    if (!s_range(decValue))
                                     {
-                                        deckVule = 999;
+                                        limitValue = 999;
                                         kflag = false;
                                         flag = false;
                                     }
                                 }
                                 else if (elemtype == "C" || elemtype == "T")
                                 {
-                                    if (!tc_range(decVale))
+                                    if (!tc_range(decValue))
                                     {
-                                        deckVule = 255;
+                                        limitValue = 255;
                                         kflag = false;
                                         flag = false;
                                     }
@@ -1149,16 +1149,16 @@ namespace JKPLC_Programmer
                         {
                             if (!kflag)
                             {
-                                ErrvalueRange(languageS, 0, decVale, La[0], elemtype, deckVule);
+                                ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
                             if (!comm)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, La[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
                                 ErrvalueRange(temp);
                             }
                             return false;
                         }
-                        Plc.Add_value(elemtype, decVale, ref lstResult);
+                        Plc.Add_value(elemtype, decValue, ref lstResult);
                     }
                     break;
             }
@@ -1171,9 +1171,9 @@ namespace JKPLC_Programmer
         /// The warning is built from the message index, the rejected number, the allowed upper
         /// limit, the mnemonic and the operand letter, passed in that order to MessageLanguage.
         /// </summary>
-        private void ErrvalueRange(int languageS, int v, int DecNum, string La, string ElemType, int range)
+        private void ErrvalueRange(int languageS, int v, int DecNum, string mnemonic, string ElemType, int range)
         {
-            MessageBox.Show(mulitMsg.MessageLanguage(languageS, v, DecNum, range, La, ElemType), "WARNING", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            MessageBox.Show(mulitMsg.MessageLanguage(languageS, v, DecNum, range, mnemonic, ElemType), "WARNING", MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         /// <summary>
