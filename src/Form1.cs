@@ -165,14 +165,14 @@ namespace JKPLC_Programmer
                 // to the fixed-code checks, then to Instruction_Conversion.
                 if (Plc.PLCInstr.ContainsKey(instruction[0]) && instruction.Length >= 2)
                 {
-                    string calculfirst = Plc.PLCInstr[instruction[0]];
-                    string calculrest = instruction[1].Substring(0, 1);
-                    int calculationo = 0;
+                    string instrCode = Plc.PLCInstr[instruction[0]];
+                    string operandType = instruction[1].Substring(0, 1);
+                    int operandNumber = 0;
                     // The operand is one letter followed by decimal digits. A bare letter leaves
                     // an empty string, TryParse fails, and conversion stops with message 1.
-                    if (!int.TryParse(instruction[1].Substring(1), out calculationo))
+                    if (!int.TryParse(instruction[1].Substring(1), out operandNumber))
                     {
-                        string ErrMsg = mulitMsg.MessageLanguage(languageS, 1, calculrest);
+                        string ErrMsg = mulitMsg.MessageLanguage(languageS, 1, operandType);
                         MessageBox.Show(ErrMsg);
                         txtStatus.Text += ErrMsg;
                         ChangeButtonStatus();
@@ -182,7 +182,7 @@ namespace JKPLC_Programmer
                     // A pair such as "CA","01" is the word 0x01CA with its low byte first; the
                     // same words appear as prefixvalue in the M1536–M3071 branch. Each address
                     // string below is also appended low byte first, by reversing its pieces.
-                    switch (calculrest)
+                    switch (operandType)
                     {
                         // An S address is 8 followed by three hex digits: S20 gives "8014",
                         // appended as "14","80". Three digits cover S0 to S4095.
@@ -191,14 +191,14 @@ namespace JKPLC_Programmer
                             int firstvalue = 0;
                             // When PLCInstr maps the mnemonic to "C", the word 0x0005 ("05","00")
                             // goes in front of the address.
-                            if (calculfirst == "C")
+                            if (instrCode == "C")
                             {
                                 firstvalue = 0x05;
                                 foreach (string hex in Plc.ChunksUpto(string.Format("{0:X4}", firstvalue), 2).Reverse())
                                 {
                                     lstResult.Add(hex);
                                 }
-                                addvalue = string.Format("8{0:X3}", calculationo);
+                                addvalue = string.Format("8{0:X3}", operandNumber);
                             }
                             else
                             {
@@ -207,32 +207,32 @@ namespace JKPLC_Programmer
                                     case "LDP":
                                         lstResult.Add("CA");
                                         lstResult.Add("01");
-                                        addvalue = string.Format("8{0:X3}", calculationo);
+                                        addvalue = string.Format("8{0:X3}", operandNumber);
                                         break;
                                     case "LDF":
                                         lstResult.Add("CB");
                                         lstResult.Add("01");
-                                        addvalue = string.Format("8{0:X3}", calculationo);
+                                        addvalue = string.Format("8{0:X3}", operandNumber);
                                         break;
                                     case "ANDP":
                                         lstResult.Add("CC");
                                         lstResult.Add("01");
-                                        addvalue = string.Format("8{0:X3}", calculationo);
+                                        addvalue = string.Format("8{0:X3}", operandNumber);
                                         break;
                                     case "ANDF":
                                         lstResult.Add("CD");
                                         lstResult.Add("01");
-                                        addvalue = string.Format("8{0:X3}", calculationo);
+                                        addvalue = string.Format("8{0:X3}", operandNumber);
                                         break;
                                     case "ORP":
                                         lstResult.Add("CE");
                                         lstResult.Add("01");
-                                        addvalue = string.Format("8{0:X3}", calculationo);
+                                        addvalue = string.Format("8{0:X3}", operandNumber);
                                         break;
                                     case "ORF":
                                         lstResult.Add("CF");
                                         lstResult.Add("01");
-                                        addvalue = string.Format("8{0:X3}", calculationo);
+                                        addvalue = string.Format("8{0:X3}", operandNumber);
                                         break;
                                     //TYPE1 COMMAND
                                     case "SET":
@@ -240,18 +240,18 @@ namespace JKPLC_Programmer
                                         // 0x0007 before the address.
                                         lstResult.Add("06");
                                         lstResult.Add("00");
-                                        addvalue = string.Format("8{0:X3}", calculationo);
+                                        addvalue = string.Format("8{0:X3}", operandNumber);
                                         break;
                                     case "RST":
                                         lstResult.Add("07");
                                         lstResult.Add("00");
-                                        addvalue = string.Format("8{0:X3}", calculationo);
+                                        addvalue = string.Format("8{0:X3}", operandNumber);
                                         break;
                                     default:
                                         // Other mnemonics put their PLCInstr code where the
                                         // leading 8 goes: a one-character code c with S20 gives c
                                         // + "014".
-                                        addvalue = string.Format("{0}{1:X3}", calculfirst, calculationo);
+                                        addvalue = string.Format("{0}{1:X3}", instrCode, operandNumber);
                                         break;
                                 }
                             }
@@ -264,7 +264,7 @@ namespace JKPLC_Programmer
                             // The X digits go through Plc.OctalToDecimal before formatting. The
                             // address is "84" plus two hex digits, so the converted value must
                             // stay below 256 to keep that width.
-                            int checkval = Plc.OctalToDecimal(calculationo);
+                            int checkval = Plc.OctalToDecimal(operandNumber);
                             string writebyte = "";
                             switch (instruction[0])
                             {
@@ -305,7 +305,7 @@ namespace JKPLC_Programmer
                                 case "RST":
                                     break;
                                 default:
-                                    writebyte = string.Format("{0}4{1:X2}", calculfirst, checkval);
+                                    writebyte = string.Format("{0}4{1:X2}", instrCode, checkval);
                                     break;
                             }
                             foreach (string hex in Plc.ChunksUpto(writebyte, 2).Reverse())
@@ -316,7 +316,7 @@ namespace JKPLC_Programmer
                         case "Y":
                             // Y uses the same layout as X with "85". PLS and PLF add the words
                             // 0x0008 and 0x0009 first.
-                            int checkY = Plc.OctalToDecimal(calculationo);
+                            int checkY = Plc.OctalToDecimal(operandNumber);
                             string writecontext = "";
                             switch (instruction[0])
                             {
@@ -364,7 +364,7 @@ namespace JKPLC_Programmer
                                     break;
                                 //TYPE 1 COMMAND
                                 default:
-                                    writecontext = string.Format("{0}5{1:X2}", calculfirst, checkY);
+                                    writecontext = string.Format("{0}5{1:X2}", instrCode, checkY);
                                     break;
                             }
                             foreach (string hex in Plc.ChunksUpto(writecontext, 2).Reverse())
@@ -379,11 +379,11 @@ namespace JKPLC_Programmer
                             // "80" after it: "64","80","00","80". Non-numeric digits after the
                             // constant letter make int.Parse throw. A letter other than K or D
                             // adds nothing after "06".
-                            if (calculfirst == "C" && instruction.Length >= 3)
+                            if (instrCode == "C" && instruction.Length >= 3)
                             {
                                 // {0:X2} stays two digits only up to T255, the top of the range
                                 // named in the checkInstrSupport message.
-                                writeStrT = string.Format("{0:X2}", calculationo);
+                                writeStrT = string.Format("{0:X2}", operandNumber);
                                 lstResult.Add(writeStrT);
                                 lstResult.Add("06");
                                 string kind = instruction[2].Substring(0, 1);
@@ -411,7 +411,7 @@ namespace JKPLC_Programmer
                                         lstResult.Add("01");
                                         // A timer contact is "86" plus two hex digits: T10 gives
                                         // "860A", appended as "0A","86".
-                                        writeStrT = string.Format("86{0:X2}", calculationo);
+                                        writeStrT = string.Format("86{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -420,7 +420,7 @@ namespace JKPLC_Programmer
                                     case "LDF":
                                         lstResult.Add("CB");
                                         lstResult.Add("01");
-                                        writeStrT = string.Format("86{0:X2}", calculationo);
+                                        writeStrT = string.Format("86{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -429,7 +429,7 @@ namespace JKPLC_Programmer
                                     case "ANDP":
                                         lstResult.Add("CC");
                                         lstResult.Add("01");
-                                        writeStrT = string.Format("86{0:X2}", calculationo);
+                                        writeStrT = string.Format("86{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -438,7 +438,7 @@ namespace JKPLC_Programmer
                                     case "ANDF":
                                         lstResult.Add("CD");
                                         lstResult.Add("01");
-                                        writeStrT = string.Format("86{0:X2}", calculationo);
+                                        writeStrT = string.Format("86{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -447,7 +447,7 @@ namespace JKPLC_Programmer
                                     case "ORP":
                                         lstResult.Add("CE");
                                         lstResult.Add("01");
-                                        writeStrT = string.Format("86{0:X2}", calculationo);
+                                        writeStrT = string.Format("86{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -456,7 +456,7 @@ namespace JKPLC_Programmer
                                     case "ORF":
                                         lstResult.Add("CF");
                                         lstResult.Add("01");
-                                        writeStrT = string.Format("86{0:X2}", calculationo);
+                                        writeStrT = string.Format("86{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -469,14 +469,14 @@ namespace JKPLC_Programmer
                                     case "RST":
                                         lstResult.Add("0C");
                                         lstResult.Add("00");
-                                        writeStrT = string.Format("86{0:X2}", calculationo);
+                                        writeStrT = string.Format("86{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
                                         }
                                         break;
                                     default:
-                                        writeStrT = string.Format("{0}6{1:X2}", calculfirst, calculationo);
+                                        writeStrT = string.Format("{0}6{1:X2}", instrCode, operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -492,7 +492,7 @@ namespace JKPLC_Programmer
                         // and anything above M8255, match no branch and add nothing.
                         case "M":  //M寄存器，位信號，
                             string changevalue = "";
-                            if (calculationo <= 1535)
+                            if (operandNumber <= 1535)
                             {
                                 switch (instruction[0])
                                 {
@@ -502,46 +502,46 @@ namespace JKPLC_Programmer
                                         lstResult.Add("00");
                                         // PLS and PLF add the words 0x0008 and 0x0009 before the
                                         // address. M0 gives "8800", appended as "00","88".
-                                        changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                        changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                         break;
                                     case "PLF":
                                         lstResult.Add("09");
                                         lstResult.Add("00");
-                                        changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                        changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                         break;
                                     //仿三菱M
                                     case "LDP":
                                         lstResult.Add("CA");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                        changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                         break;
                                     case "LDF":
                                         lstResult.Add("CB");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                        changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                         break;
                                     case "ANDP":
                                         lstResult.Add("CC");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                        changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                         break;
                                     case "ANDF":
                                         lstResult.Add("CD");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                        changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                         break;
                                     case "ORP":
                                         lstResult.Add("CE");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                        changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                         break;
                                     case "ORF":
                                         lstResult.Add("CF");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                        changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                         break;
                                     default:
-                                        changevalue = string.Format("{0}{1:X3}", calculfirst, calculationo + 2048);
+                                        changevalue = string.Format("{0}{1:X3}", instrCode, operandNumber + 2048);
                                         break;
                                 }
                                 foreach (string hex in Plc.ChunksUpto(changevalue, 2).Reverse())
@@ -549,7 +549,7 @@ namespace JKPLC_Programmer
                                     lstResult.Add(hex);
                                 }
                             }
-                            else if (calculationo >= 1536 && calculationo <= 3071)
+                            else if (operandNumber >= 1536 && operandNumber <= 3071)
                             {
                                 // In this range every mnemonic gets a prefix word, even those that
                                 // take none in the low range. PLCInstr code "C" gives 0x0002, SET
@@ -557,7 +557,7 @@ namespace JKPLC_Programmer
                                 // other mnemonic gets 0x01C0 plus its PLCInstr code read as a
                                 // decimal number.
                                 int prefixvalue = 0;
-                                if (calculfirst == "C")
+                                if (instrCode == "C")
                                 {
                                     prefixvalue = 0x02;
                                 }
@@ -600,7 +600,7 @@ namespace JKPLC_Programmer
                                             // int.Parse throws unless the PLCInstr code is a
                                             // decimal number. A code of "3" gives 0x01C3, appended
                                             // as "C3","01".
-                                            prefixvalue = 0x01C0 + int.Parse(calculfirst);
+                                            prefixvalue = 0x01C0 + int.Parse(instrCode);
                                             break;
                                     }
                                 }
@@ -611,16 +611,16 @@ namespace JKPLC_Programmer
                                 }
                                 // M2000 gives 2000 + 512 = 2512 = 0x9D0, written "A9D0" and
                                 // appended as "D0","A9".
-                                changevalue = string.Format("A{0:X3}", calculationo + 512);
+                                changevalue = string.Format("A{0:X3}", operandNumber + 512);
                                 foreach (string hex in Plc.ChunksUpto(changevalue, 2).Reverse())
                                 {
                                     lstResult.Add(hex);
                                 }
                             }
-                            else if (calculationo >= 8000 && calculationo <= 8255)
+                            else if (operandNumber >= 8000 && operandNumber <= 8255)
                             {
                                 int settoPLC = 0;
-                                if (calculfirst == "C")
+                                if (instrCode == "C")
                                 {
                                     settoPLC = 0x02;
                                     foreach (string hex in Plc.ChunksUpto(string.Format("{0:X4}", settoPLC), 2).Reverse())
@@ -629,7 +629,7 @@ namespace JKPLC_Programmer
                                     }
                                     // M8002 gives "8F02". Code "C" puts the word 0x0002 in front
                                     // of it.
-                                    changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                    changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                 }
                                 else
                                 {
@@ -639,45 +639,45 @@ namespace JKPLC_Programmer
                                         case "LDP":
                                             lstResult.Add("CA");
                                             lstResult.Add("01");
-                                            changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                            changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                             break;
                                         case "LDF":
                                             lstResult.Add("CB");
                                             lstResult.Add("01");
-                                            changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                            changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                             break;
                                         case "ANDP":
                                             lstResult.Add("CC");
                                             lstResult.Add("01");
-                                            changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                            changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                             break;
                                         case "ANDF":
                                             lstResult.Add("CD");
                                             lstResult.Add("01");
-                                            changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                            changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                             break;
                                         case "ORP":
                                             lstResult.Add("CE");
                                             lstResult.Add("01");
-                                            changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                            changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                             break;
                                         case "ORF":
                                             lstResult.Add("CF");
                                             lstResult.Add("01");
-                                            changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                            changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                             break;
                                         case "SET":
                                             lstResult.Add("03");
                                             lstResult.Add("00");
-                                            changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                            changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                             break;
                                         case "RST":
                                             lstResult.Add("04");
                                             lstResult.Add("00");
-                                            changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                            changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                             break;
                                         default:
-                                            changevalue = string.Format("{0}F{1:X2}", calculfirst, calculationo - 8000);
+                                            changevalue = string.Format("{0}F{1:X2}", instrCode, operandNumber - 8000);
                                             break;
                                     }
                                 }
@@ -691,9 +691,9 @@ namespace JKPLC_Programmer
                             string writeStrD = "";
                             // Counters follow the T layout with "0E" in place of "06", and their
                             // contacts use "8E".
-                            if (calculfirst == "C" && instruction.Length >= 3)
+                            if (instrCode == "C" && instruction.Length >= 3)
                             {
-                                writeStrD = string.Format("{0:X2}", calculationo);
+                                writeStrD = string.Format("{0:X2}", operandNumber);
                                 lstResult.Add(writeStrD);
                                 lstResult.Add("0E");
                                 string kind = instruction[2].Substring(0, 1);
@@ -711,7 +711,7 @@ namespace JKPLC_Programmer
                                     Plc.Add_value(kind, kvalue, ref lstResult);
                                 }
                                 // C200 to C255 carry two extra "00","80" pairs after the constant.
-                                if (calculationo >= 200 && calculationo <= 255)
+                                if (operandNumber >= 200 && operandNumber <= 255)
                                 {
                                     lstResult.Add("00");
                                     lstResult.Add("80");
@@ -727,7 +727,7 @@ namespace JKPLC_Programmer
                                     case "LDP":
                                         lstResult.Add("CA");
                                         lstResult.Add("01");
-                                        writeStrD = string.Format("8E{0:X2}", calculationo);
+                                        writeStrD = string.Format("8E{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -736,7 +736,7 @@ namespace JKPLC_Programmer
                                     case "LDF":
                                         lstResult.Add("CB");
                                         lstResult.Add("01");
-                                        writeStrD = string.Format("8E{0:X2}", calculationo);
+                                        writeStrD = string.Format("8E{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -745,7 +745,7 @@ namespace JKPLC_Programmer
                                     case "ANDP":
                                         lstResult.Add("CC");
                                         lstResult.Add("01");
-                                        writeStrD = string.Format("8E{0:X2}", calculationo);
+                                        writeStrD = string.Format("8E{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -754,7 +754,7 @@ namespace JKPLC_Programmer
                                     case "ANDF":
                                         lstResult.Add("CD");
                                         lstResult.Add("01");
-                                        writeStrD = string.Format("8E{0:X2}", calculationo);
+                                        writeStrD = string.Format("8E{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -763,7 +763,7 @@ namespace JKPLC_Programmer
                                     case "ORP":
                                         lstResult.Add("CE");
                                         lstResult.Add("01");
-                                        writeStrD = string.Format("8E{0:X2}", calculationo);
+                                        writeStrD = string.Format("8E{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -772,7 +772,7 @@ namespace JKPLC_Programmer
                                     case "ORF":
                                         lstResult.Add("CF");
                                         lstResult.Add("01");
-                                        writeStrD = string.Format("8E{0:X2}", calculationo);
+                                        writeStrD = string.Format("8E{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -783,14 +783,14 @@ namespace JKPLC_Programmer
                                     case "RST":
                                         lstResult.Add("0C");
                                         lstResult.Add("00");
-                                        writeStrD = string.Format("8E{0:X2}", calculationo);
+                                        writeStrD = string.Format("8E{0:X2}", operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
                                         }
                                         break;
                                     default:
-                                        writeStrD = string.Format("{0}E{1:X2}", calculfirst, calculationo);
+                                        writeStrD = string.Format("{0}E{1:X2}", instrCode, operandNumber);
                                         foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                         {
                                             lstResult.Add(hex);
@@ -806,7 +806,7 @@ namespace JKPLC_Programmer
                             string writeStrN = "";
                             if (instruction[0] == "MC" && instruction.Length >= 3)
                             {
-                                writeStrN = string.Format("{0:X2}", calculationo);
+                                writeStrN = string.Format("{0:X2}", operandNumber);
 
                                 lstResult.Add("0A");
                                 lstResult.Add("00");
@@ -819,7 +819,7 @@ namespace JKPLC_Programmer
                                 string writeMN = "";
                                 if (MXvalue <= 1535)
                                 {
-                                    writeMN = string.Format("{0}{1:X3}", calculfirst, MXvalue + 2048);
+                                    writeMN = string.Format("{0}{1:X3}", instrCode, MXvalue + 2048);
                                 }
                                 else if (MXvalue >= 1536 && MXvalue <= 3071)
                                 {
@@ -836,7 +836,7 @@ namespace JKPLC_Programmer
                                 lstResult.Add("0B");
                                 lstResult.Add("00");
 
-                                writeStrN = string.Format("80{0:X2}", calculationo);
+                                writeStrN = string.Format("80{0:X2}", operandNumber);
                                 foreach (string hex in Plc.ChunksUpto(writeStrN, 2).Reverse())
                                 {
                                     lstResult.Add(hex);
@@ -850,7 +850,7 @@ namespace JKPLC_Programmer
                             {
                                 lstResult.Add("0D");
                                 lstResult.Add("00");
-                                Plc.Add_value(calculrest, calculationo, ref lstResult);
+                                Plc.Add_value(operandType, operandNumber, ref lstResult);
                             }
                             break;
                     }
@@ -2050,7 +2050,7 @@ namespace JKPLC_Programmer
                     // otherwise fail the operand test below.
                     for (int i = 0; i < InputArray.Length - 1; i++)
                     {
-                        string calculatefirst = "";
+                        string operandType = "";
                         string full_comm = InputArray[i];
                         // The whole raw line must match exactly, in upper case with nothing around
                         // it. "mps" or "MPS" followed by a tab goes on to the operand test.
@@ -2069,7 +2069,7 @@ namespace JKPLC_Programmer
                         string[] instruction = full_comm.ToUpper().Replace("\t\t", "\t").Split(new[] { '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
 
-                        string calculrest = "";
+                        string operandDigits = "";
                         bool hasOperand = true;
                         // Model-specific mnemonic bans are checked before the operand is examined.
                         if (!JKB_CheckCommand(cmbModel.Text, instruction))
@@ -2086,13 +2086,13 @@ namespace JKPLC_Programmer
                         }
                         else if (instruction.Length < 3)
                         {
-                            calculatefirst = instruction[1].Substring(0, 1);
-                            calculrest = instruction[1].Substring(1, instruction[1].Length - 1);
+                            operandType = instruction[1].Substring(0, 1);
+                            operandDigits = instruction[1].Substring(1, instruction[1].Length - 1);
                         }
                         else
                         {
-                            calculatefirst = instruction[1].Substring(0, 1);
-                            calculrest = instruction[1].Substring(1, instruction[1].Length - 1);
+                            operandType = instruction[1].Substring(0, 1);
+                            operandDigits = instruction[1].Substring(1, instruction[1].Length - 1);
                         }
 
                         //check duplicate use X instruction
@@ -2115,16 +2115,16 @@ namespace JKPLC_Programmer
                         int n = 0;
                         // A missing operand gives message 2, and non-numeric digits give message
                         // 1. Both stop the check.
-                        if (int.TryParse(calculrest, out n) != true || !hasOperand)
+                        if (int.TryParse(operandDigits, out n) != true || !hasOperand)
                         {
                             string ErrMsg;
                             if (!hasOperand)
                             {
-                                ErrMsg = mulitMsg.MessageLanguage(languageS, 2, i, instruction, calculatefirst, "");
+                                ErrMsg = mulitMsg.MessageLanguage(languageS, 2, i, instruction, operandType, "");
                             }
                             else
                             {
-                                ErrMsg = mulitMsg.MessageLanguage(languageS, 1, i, instruction, calculatefirst, "");
+                                ErrMsg = mulitMsg.MessageLanguage(languageS, 1, i, instruction, operandType, "");
                             }
                             MessageBox.Show(ErrMsg);
                             txtStatus.Text += ErrMsg;
@@ -2151,7 +2151,7 @@ namespace JKPLC_Programmer
                                 // X016 is rejected.
                                 if (cmbModel.Text == "JKB-10")
                                 {
-                                    switch (calculatefirst)
+                                    switch (operandType)
                                     {
                                         case "X":
                                             if (errcheckflg)
@@ -2202,7 +2202,7 @@ namespace JKPLC_Programmer
                                             // to 255.
                                             if (Plc.CheckT_C_RangeValue(n) != true)
                                             {
-                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, calculatefirst + "000", calculatefirst + "255");
+                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, operandType + "000", operandType + "255");
                                                 MessageBox.Show(ErrMsg);
                                                 txtStatus.Text += ErrMsg;
                                                 CHKFlag = false;
@@ -2212,7 +2212,7 @@ namespace JKPLC_Programmer
                                 }
                                 else if (cmbModel.Text == "JKB-16" || cmbModel.Text == "JKCM-16")
                                 {
-                                    switch (calculatefirst)
+                                    switch (operandType)
                                     {
                                         case "X":
                                             if (errcheckflg)
@@ -2256,7 +2256,7 @@ namespace JKPLC_Programmer
                                         case "C":
                                             if (Plc.CheckT_C_RangeValue(n) != true)
                                             {
-                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, calculatefirst + "000", calculatefirst + "255");
+                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, operandType + "000", operandType + "255");
                                                 MessageBox.Show(ErrMsg);
                                                 txtStatus.Text += ErrMsg;
                                                 CHKFlag = false;
@@ -2266,7 +2266,7 @@ namespace JKPLC_Programmer
                                 }
                                 else if (cmbModel.Text == "JKB-24" || cmbModel.Text == "JKCM-24")
                                 {
-                                    switch (calculatefirst)
+                                    switch (operandType)
                                     {
                                         case "X":
                                             if (errcheckflg)
@@ -2310,7 +2310,7 @@ namespace JKPLC_Programmer
                                         case "C":
                                             if (Plc.CheckT_C_RangeValue(n) != true)
                                             {
-                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, calculatefirst + "000", calculatefirst + "255");
+                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, operandType + "000", operandType + "255");
                                                 MessageBox.Show(ErrMsg);
                                                 txtStatus.Text += ErrMsg;
                                                 CHKFlag = false;
@@ -2320,7 +2320,7 @@ namespace JKPLC_Programmer
                                 }
                                 else if (cmbModel.Text == "JKB-32" || cmbModel.Text == "JKCM-32")
                                 {
-                                    switch (calculatefirst)
+                                    switch (operandType)
                                     {
                                         case "X":
                                             if (errcheckflg)
@@ -2364,7 +2364,7 @@ namespace JKPLC_Programmer
                                         case "C":
                                             if (Plc.CheckT_C_RangeValue(n) != true)
                                             {
-                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, calculatefirst + "000", calculatefirst + "255");
+                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, operandType + "000", operandType + "255");
                                                 MessageBox.Show(ErrMsg);
                                                 txtStatus.Text += ErrMsg;
                                                 CHKFlag = false;
@@ -2374,7 +2374,7 @@ namespace JKPLC_Programmer
                                 }
                                 else if (cmbModel.Text == "JKB-48" || cmbModel.Text == "JKCM-48")
                                 {
-                                    switch (calculatefirst)
+                                    switch (operandType)
                                     {
                                         case "X":
                                             if (errcheckflg)
@@ -2418,7 +2418,7 @@ namespace JKPLC_Programmer
                                         case "C":
                                             if (Plc.CheckT_C_RangeValue(n) != true)
                                             {
-                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, calculatefirst + "000", calculatefirst + "255");
+                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, operandType + "000", operandType + "255");
                                                 MessageBox.Show(ErrMsg);
                                                 txtStatus.Text += ErrMsg;
                                                 CHKFlag = false;
@@ -2428,7 +2428,7 @@ namespace JKPLC_Programmer
                                 }
                                 else if (cmbModel.Text == "JKB-64" || cmbModel.Text == "JKCM-64")
                                 {
-                                    switch (calculatefirst)
+                                    switch (operandType)
                                     {
                                         case "X":
                                             if (errcheckflg)
@@ -2472,7 +2472,7 @@ namespace JKPLC_Programmer
                                         case "C":
                                             if (Plc.CheckT_C_RangeValue(n) != true)
                                             {
-                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, calculatefirst + "000", calculatefirst + "255");
+                                                string ErrMsg = mulitMsg.MessageLanguage(languageS, 0, i, instruction, operandType + "000", operandType + "255");
                                                 MessageBox.Show(ErrMsg);
                                                 txtStatus.Text += ErrMsg;
                                                 CHKFlag = false;
@@ -2604,23 +2604,23 @@ namespace JKPLC_Programmer
             #region
             if (Plc.PLCInstr.ContainsKey(data[0]) && data.Length >= 2)
             {
-                string calculfirst = Plc.PLCInstr[data[0]];
-                string calculrest = data[1].Substring(0, 1);
-                int calculationo = int.Parse(data[1].Substring(1));
+                string instrCode = Plc.PLCInstr[data[0]];
+                string operandType = data[1].Substring(0, 1);
+                int operandNumber = int.Parse(data[1].Substring(1));
 
-                switch (calculrest)
+                switch (operandType)
                 {
                     case "S":
                         string addvalue = "";
                         int firstvalue = 0;
-                        if (calculfirst == "C")
+                        if (instrCode == "C")
                         {
                             firstvalue = 0x05;
                             foreach (string hex in Plc.ChunksUpto(string.Format("{0:X4}", firstvalue), 2).Reverse())
                             {
                                 lstResult.Add(hex);
                             }
-                            addvalue = string.Format("8{0:X3}", calculationo);
+                            addvalue = string.Format("8{0:X3}", operandNumber);
                         }
                         else
                         {
@@ -2629,32 +2629,32 @@ namespace JKPLC_Programmer
                                 case "LDP":
                                     lstResult.Add("CA");
                                     lstResult.Add("01");
-                                    addvalue = string.Format("8{0:X3}", calculationo);
+                                    addvalue = string.Format("8{0:X3}", operandNumber);
                                     break;
                                 case "LDF":
                                     lstResult.Add("CB");
                                     lstResult.Add("01");
-                                    addvalue = string.Format("8{0:X3}", calculationo);
+                                    addvalue = string.Format("8{0:X3}", operandNumber);
                                     break;
                                 case "ANDP":
                                     lstResult.Add("CC");
                                     lstResult.Add("01");
-                                    addvalue = string.Format("8{0:X3}", calculationo);
+                                    addvalue = string.Format("8{0:X3}", operandNumber);
                                     break;
                                 case "ANDF":
                                     lstResult.Add("CD");
                                     lstResult.Add("01");
-                                    addvalue = string.Format("8{0:X3}", calculationo);
+                                    addvalue = string.Format("8{0:X3}", operandNumber);
                                     break;
                                 case "ORP":
                                     lstResult.Add("CE");
                                     lstResult.Add("01");
-                                    addvalue = string.Format("8{0:X3}", calculationo);
+                                    addvalue = string.Format("8{0:X3}", operandNumber);
                                     break;
                                 case "ORF":
                                     lstResult.Add("CF");
                                     lstResult.Add("01");
-                                    addvalue = string.Format("8{0:X3}", calculationo);
+                                    addvalue = string.Format("8{0:X3}", operandNumber);
                                     break;
                                 //TYPE1 COMMAND
                                 case "SET":
@@ -2662,10 +2662,10 @@ namespace JKPLC_Programmer
                                 case "RST":
                                     lstResult.Add("07");
                                     lstResult.Add("00");
-                                    addvalue = string.Format("8{0:X3}", calculationo);
+                                    addvalue = string.Format("8{0:X3}", operandNumber);
                                     break;
                                 default:
-                                    addvalue = string.Format("{0}{1:X3}", calculfirst, calculationo);
+                                    addvalue = string.Format("{0}{1:X3}", instrCode, operandNumber);
                                     break;
                             }
                         }
@@ -2675,7 +2675,7 @@ namespace JKPLC_Programmer
                         }
                         break;
                     case "X":
-                        int checkval = Plc.OctalToDecimal(calculationo);
+                        int checkval = Plc.OctalToDecimal(operandNumber);
                         string writebyte = "";
                         switch (data[0])
                         {
@@ -2714,7 +2714,7 @@ namespace JKPLC_Programmer
                             case "RST":
                                 break;
                             default:
-                                writebyte = string.Format("{0}4{1:X2}", calculfirst, checkval);
+                                writebyte = string.Format("{0}4{1:X2}", instrCode, checkval);
                                 break;
                         }
 
@@ -2724,7 +2724,7 @@ namespace JKPLC_Programmer
                         }
                         break;
                     case "Y":
-                        int checkY = Plc.OctalToDecimal(calculationo);
+                        int checkY = Plc.OctalToDecimal(operandNumber);
                         string writecontext = "";
                         switch (data[0])
                         {
@@ -2772,7 +2772,7 @@ namespace JKPLC_Programmer
                                 break;
                             //TYPE 1 COMMAND
                             default:
-                                writecontext = string.Format("{0}5{1:X2}", calculfirst, checkY);
+                                writecontext = string.Format("{0}5{1:X2}", instrCode, checkY);
                                 break;
                         }
                         foreach (string hex in Plc.ChunksUpto(writecontext, 2).Reverse())
@@ -2782,9 +2782,9 @@ namespace JKPLC_Programmer
                         break;
                     case "T":
                         string writeStrT = "";
-                        if (calculfirst == "C" && data.Length >= 3)
+                        if (instrCode == "C" && data.Length >= 3)
                         {
-                            writeStrT = string.Format("{0:X2}", calculationo);
+                            writeStrT = string.Format("{0:X2}", operandNumber);
 
                             int kvalue = int.Parse(data[2].Substring(1));
                             var checktK = Plc.ChunksUpto(string.Format("{0:X4}", kvalue), 2);
@@ -2804,7 +2804,7 @@ namespace JKPLC_Programmer
                                 case "LDP":
                                     lstResult.Add("CA");
                                     lstResult.Add("01");
-                                    writeStrT = string.Format("86{0:X2}", calculationo);
+                                    writeStrT = string.Format("86{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -2813,7 +2813,7 @@ namespace JKPLC_Programmer
                                 case "LDF":
                                     lstResult.Add("CB");
                                     lstResult.Add("01");
-                                    writeStrT = string.Format("86{0:X2}", calculationo);
+                                    writeStrT = string.Format("86{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -2822,7 +2822,7 @@ namespace JKPLC_Programmer
                                 case "ANDP":
                                     lstResult.Add("CC");
                                     lstResult.Add("01");
-                                    writeStrT = string.Format("86{0:X2}", calculationo);
+                                    writeStrT = string.Format("86{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -2831,7 +2831,7 @@ namespace JKPLC_Programmer
                                 case "ANDF":
                                     lstResult.Add("CD");
                                     lstResult.Add("01");
-                                    writeStrT = string.Format("86{0:X2}", calculationo);
+                                    writeStrT = string.Format("86{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -2841,7 +2841,7 @@ namespace JKPLC_Programmer
                                 case "ORP":
                                     lstResult.Add("CE");
                                     lstResult.Add("01");
-                                    writeStrT = string.Format("86{0:X2}", calculationo);
+                                    writeStrT = string.Format("86{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -2850,7 +2850,7 @@ namespace JKPLC_Programmer
                                 case "ORF":
                                     lstResult.Add("CF");
                                     lstResult.Add("01");
-                                    writeStrT = string.Format("86{0:X2}", calculationo);
+                                    writeStrT = string.Format("86{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -2862,14 +2862,14 @@ namespace JKPLC_Programmer
                                 case "RST":
                                     lstResult.Add("0C");
                                     lstResult.Add("00");
-                                    writeStrT = string.Format("86{0:X2}", calculationo);
+                                    writeStrT = string.Format("86{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
                                     }
                                     break;
                                 default:
-                                    writeStrT = string.Format("{0}6{1:X2}", calculfirst, calculationo);
+                                    writeStrT = string.Format("{0}6{1:X2}", instrCode, operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrT, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -2880,7 +2880,7 @@ namespace JKPLC_Programmer
                         break;
                     case "M":  //M寄存器，位信號，
                         string changevalue = "";
-                        if (calculationo <= 1535)
+                        if (operandNumber <= 1535)
                         {
                             switch (data[0])
                             {
@@ -2888,46 +2888,46 @@ namespace JKPLC_Programmer
                                 case "PLS":
                                     lstResult.Add("08");
                                     lstResult.Add("00");
-                                    changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                    changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                     break;
                                 case "PLF":
                                     lstResult.Add("09");
                                     lstResult.Add("00");
-                                    changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                    changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                     break;
                                 //仿三菱M
                                 case "LDP":
                                     lstResult.Add("CA");
                                     lstResult.Add("01");
-                                    changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                    changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                     break;
                                 case "LDF":
                                     lstResult.Add("CB");
                                     lstResult.Add("01");
-                                    changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                    changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                     break;
                                 case "ANDP":
                                     lstResult.Add("CC");
                                     lstResult.Add("01");
-                                    changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                    changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                     break;
                                 case "ANDF":
                                     lstResult.Add("CD");
                                     lstResult.Add("01");
-                                    changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                    changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                     break;
                                 case "ORP":
                                     lstResult.Add("CE");
                                     lstResult.Add("01");
-                                    changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                    changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                     break;
                                 case "ORF":
                                     lstResult.Add("CF");
                                     lstResult.Add("01");
-                                    changevalue = string.Format("8{0:X3}", calculationo + 2048);
+                                    changevalue = string.Format("8{0:X3}", operandNumber + 2048);
                                     break;
                                 default:
-                                    changevalue = string.Format("{0}{1:X3}", calculfirst, calculationo + 2048);
+                                    changevalue = string.Format("{0}{1:X3}", instrCode, operandNumber + 2048);
                                     break;
                             }
                             foreach (string hex in Plc.ChunksUpto(changevalue, 2).Reverse())
@@ -2935,10 +2935,10 @@ namespace JKPLC_Programmer
                                 lstResult.Add(hex);
                             }
                         }
-                        else if (calculationo >= 1536 && calculationo <= 3071)
+                        else if (operandNumber >= 1536 && operandNumber <= 3071)
                         {
                             int prefixvalue = 0;
-                            if (calculfirst == "C")
+                            if (instrCode == "C")
                             {
                                 prefixvalue = 0x02;
                             }
@@ -2978,7 +2978,7 @@ namespace JKPLC_Programmer
                                         prefixvalue = 0x04;
                                         break;
                                     default:
-                                        prefixvalue = 0x01C0 + int.Parse(calculfirst);
+                                        prefixvalue = 0x01C0 + int.Parse(instrCode);
                                         break;
                                 }
                             }
@@ -2987,23 +2987,23 @@ namespace JKPLC_Programmer
                             {
                                 lstResult.Add(hex);
                             }
-                            changevalue = string.Format("A{0:X3}", calculationo + 512);
+                            changevalue = string.Format("A{0:X3}", operandNumber + 512);
                             foreach (string hex in Plc.ChunksUpto(changevalue, 2).Reverse())
                             {
                                 lstResult.Add(hex);
                             }
                         }
-                        else if (calculationo >= 8000 && calculationo <= 8255)
+                        else if (operandNumber >= 8000 && operandNumber <= 8255)
                         {
                             int settoPLC = 0;
-                            if (calculfirst == "C")
+                            if (instrCode == "C")
                             {
                                 settoPLC = 0x02;
                                 foreach (string hex in Plc.ChunksUpto(string.Format("{0:X4}", settoPLC), 2).Reverse())
                                 {
                                     lstResult.Add(hex);
                                 }
-                                changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                             }
                             else
                             {
@@ -3013,45 +3013,45 @@ namespace JKPLC_Programmer
                                     case "LDP":
                                         lstResult.Add("CA");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                        changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                         break;
                                     case "LDF":
                                         lstResult.Add("CB");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                        changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                         break;
                                     case "ANDP":
                                         lstResult.Add("CC");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                        changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                         break;
                                     case "ANDF":
                                         lstResult.Add("CD");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                        changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                         break;
                                     case "ORP":
                                         lstResult.Add("CE");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                        changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                         break;
                                     case "ORF":
                                         lstResult.Add("CF");
                                         lstResult.Add("01");
-                                        changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                        changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                         break;
                                     case "SET":
                                         lstResult.Add("03");
                                         lstResult.Add("00");
-                                        changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                        changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                         break;
                                     case "RST":
                                         lstResult.Add("04");
                                         lstResult.Add("00");
-                                        changevalue = string.Format("8F{0:X2}", calculationo - 8000);
+                                        changevalue = string.Format("8F{0:X2}", operandNumber - 8000);
                                         break;
                                     default:
-                                        changevalue = string.Format("{0}F{1:X2}", calculfirst, calculationo - 8000);
+                                        changevalue = string.Format("{0}F{1:X2}", instrCode, operandNumber - 8000);
                                         break;
                                 }
                             }
@@ -3063,9 +3063,9 @@ namespace JKPLC_Programmer
                         break;
                     case "C":   //C寄存器，計數器
                         string writeStrD = "";
-                        if (calculfirst == "C" && data.Length >= 3)
+                        if (instrCode == "C" && data.Length >= 3)
                         {
-                            writeStrD = string.Format("{0:X2}", calculationo);
+                            writeStrD = string.Format("{0:X2}", operandNumber);
                             int kvalue = int.Parse(data[2].Substring(1));
                             var checktK = Plc.ChunksUpto(string.Format("{0:X4}", kvalue), 2);
                             lstResult.Add(writeStrD);
@@ -3075,7 +3075,7 @@ namespace JKPLC_Programmer
                                 lstResult.Add(hex);
                                 lstResult.Add("80");
                             }
-                            if (calculationo >= 200 && calculationo <= 255)
+                            if (operandNumber >= 200 && operandNumber <= 255)
                             {
                                 lstResult.Add("00");
                                 lstResult.Add("80");
@@ -3091,7 +3091,7 @@ namespace JKPLC_Programmer
                                 case "LDP":
                                     lstResult.Add("CA");
                                     lstResult.Add("01");
-                                    writeStrD = string.Format("8E{0:X2}", calculationo);
+                                    writeStrD = string.Format("8E{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -3100,7 +3100,7 @@ namespace JKPLC_Programmer
                                 case "LDF":
                                     lstResult.Add("CB");
                                     lstResult.Add("01");
-                                    writeStrD = string.Format("8E{0:X2}", calculationo);
+                                    writeStrD = string.Format("8E{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -3109,7 +3109,7 @@ namespace JKPLC_Programmer
                                 case "ANDP":
                                     lstResult.Add("CC");
                                     lstResult.Add("01");
-                                    writeStrD = string.Format("8E{0:X2}", calculationo);
+                                    writeStrD = string.Format("8E{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -3118,7 +3118,7 @@ namespace JKPLC_Programmer
                                 case "ANDF":
                                     lstResult.Add("CD");
                                     lstResult.Add("01");
-                                    writeStrD = string.Format("8E{0:X2}", calculationo);
+                                    writeStrD = string.Format("8E{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -3127,7 +3127,7 @@ namespace JKPLC_Programmer
                                 case "ORP":
                                     lstResult.Add("CE");
                                     lstResult.Add("01");
-                                    writeStrD = string.Format("8E{0:X2}", calculationo);
+                                    writeStrD = string.Format("8E{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -3136,7 +3136,7 @@ namespace JKPLC_Programmer
                                 case "ORF":
                                     lstResult.Add("CF");
                                     lstResult.Add("01");
-                                    writeStrD = string.Format("8E{0:X2}", calculationo);
+                                    writeStrD = string.Format("8E{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -3148,7 +3148,7 @@ namespace JKPLC_Programmer
                                 case "RST":
                                     lstResult.Add("0C");
                                     lstResult.Add("00");
-                                    writeStrD = string.Format("8E{0:X2}", calculationo);
+                                    writeStrD = string.Format("8E{0:X2}", operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -3157,7 +3157,7 @@ namespace JKPLC_Programmer
 
                            
                                 default:
-                                    writeStrD = string.Format("{0}E{1:X2}", calculfirst, calculationo);
+                                    writeStrD = string.Format("{0}E{1:X2}", instrCode, operandNumber);
                                     foreach (string hex in Plc.ChunksUpto(writeStrD, 2).Reverse())
                                     {
                                         lstResult.Add(hex);
@@ -3170,7 +3170,7 @@ namespace JKPLC_Programmer
                         string writeStrN = "";
                         if (data[0] == "MC" && data.Length >= 3)
                         {
-                            writeStrN = string.Format("{0:X2}", calculationo);
+                            writeStrN = string.Format("{0:X2}", operandNumber);
 
                             lstResult.Add("0A");
                             lstResult.Add("00");
@@ -3181,7 +3181,7 @@ namespace JKPLC_Programmer
                             string writeMN = "";
                             if (MXvalue <= 1535)
                             {
-                                writeMN = string.Format("{0}{1:X3}", calculfirst, MXvalue + 2048);
+                                writeMN = string.Format("{0}{1:X3}", instrCode, MXvalue + 2048);
                             }
                             else if (MXvalue >= 1536 && MXvalue <= 3071)
                             {
@@ -3197,7 +3197,7 @@ namespace JKPLC_Programmer
                             lstResult.Add("0B");
                             lstResult.Add("00");
 
-                            writeStrN = string.Format("80{0:X2}", calculationo);
+                            writeStrN = string.Format("80{0:X2}", operandNumber);
                             foreach (string hex in Plc.ChunksUpto(writeStrN, 2).Reverse())
                             {
                                 lstResult.Add(hex);
