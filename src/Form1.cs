@@ -1189,10 +1189,10 @@ namespace JKPLC_Programmer
                         Array.Copy(betx, 0, writeseri, writeseri.Length - 1, 1);
                         // The check bytes from Plc.writeCheckSum follow the ETX, so the bytes on
                         // the wire are header, data, ETX, check.
-                        byte[] writeckeck = Plc.writeCheckSum(writeseri);
-                        writebyte = new byte[writeseri.Length + writeckeck.Length];
+                        byte[] writecheck = Plc.writeCheckSum(writeseri);
+                        writebyte = new byte[writeseri.Length + writecheck.Length];
                         Array.Copy(writeseri, writebyte, writeseri.Length);
-                        Array.Copy(writeckeck, 0, writebyte, writeseri.Length, writeckeck.Length);
+                        Array.Copy(writecheck, 0, writebyte, writeseri.Length, writecheck.Length);
                         serialPort1.Write(writebyte, 0, writebyte.Length);
                         // Each 128-character frame holds 64 code bytes and moves toHexnum on by 4,
                         // so frame k carries 5 + 4k.
@@ -1228,7 +1228,7 @@ namespace JKPLC_Programmer
 
         /// <summary>
         /// Always sends 250 frames, 32,000 characters in all. Once the program runs out,
-        /// opinion_set turns on and the remaining frames are all 'F' fill. toHexnum runs from 0x005
+        /// dataDone turns on and the remaining frames are all 'F' fill. toHexnum runs from 0x005
         /// to 0x3E9, so the header stays 10 characters.
         /// </summary>
         private void btnWritePLC_Click_all(object sender, EventArgs e)
@@ -1269,7 +1269,7 @@ namespace JKPLC_Programmer
                     int len_data;
 
                     len_data = 0;
-                    int opinion_set = 0;
+                    int dataDone = 0;
                     for (int i = 0; i < 250; i++)
                     {
                         #region 前段首碼處理
@@ -1303,7 +1303,7 @@ namespace JKPLC_Programmer
                         #region  步驟【一】
                         // After the last data frame, every later frame is header, 128 'F'
                         // characters and ETX.
-                        if (opinion_set != 0)
+                        if (dataDone != 0)
                         {
                             for (int j = (bytehead.Length); j < writeseri.Length; j++)
                             {
@@ -1328,13 +1328,13 @@ namespace JKPLC_Programmer
                                 {
                                     writeseri[j] = 0x46;
                                 }
-                                opinion_set = 0x01;
+                                dataDone = 0x01;
                             }
                             else
                             {
                                 if ((commbyte.Length - len_data) == 128)
                                 {
-                                    opinion_set = 0x01;
+                                    dataDone = 0x01;
                                 }
                                 else
                                 {
@@ -1349,10 +1349,10 @@ namespace JKPLC_Programmer
                         #endregion
                         Array.Copy(betx, 0, writeseri, writeseri.Length - 1, 1);
                         #region  步驟【二】   發送至下位機
-                        byte[] writeckeck = Plc.writeCheckSum(writeseri);
-                        writebyte = new byte[writeseri.Length + writeckeck.Length];
+                        byte[] writecheck = Plc.writeCheckSum(writeseri);
+                        writebyte = new byte[writeseri.Length + writecheck.Length];
                         Array.Copy(writeseri, writebyte, writeseri.Length);
-                        Array.Copy(writeckeck, 0, writebyte, writeseri.Length, writeckeck.Length);
+                        Array.Copy(writecheck, 0, writebyte, writeseri.Length, writecheck.Length);
                         serialPort1.Write(writebyte, 0, writebyte.Length);
                         #endregion
                         toHexnum = toHexnum + 4;
@@ -1418,10 +1418,10 @@ namespace JKPLC_Programmer
                 Array.Copy(bytehead, writeseri, bytehead.Length);
                 Array.Copy(commbyte, offset, writeseri, bytehead.Length, 128);
                 Array.Copy(betx, 0, writeseri, writeseri.Length - 1, 1);
-                byte[] writeckeck = Plc.writeCheckSum(writeseri);
-                writebyte = new byte[writeseri.Length + writeckeck.Length];
+                byte[] writecheck = Plc.writeCheckSum(writeseri);
+                writebyte = new byte[writeseri.Length + writecheck.Length];
                 Array.Copy(writeseri, writebyte, writeseri.Length);
-                Array.Copy(writeckeck, 0, writebyte, writeseri.Length, writeckeck.Length);
+                Array.Copy(writecheck, 0, writebyte, writeseri.Length, writecheck.Length);
                 break;
             }
             return writebyte;
@@ -1769,13 +1769,13 @@ namespace JKPLC_Programmer
                     }
                     if (cAllData[0] == 0x02)
                     {
-                        string combomand = string.Join("", lstResult);
+                        string programdata = string.Join("", lstResult);
                         // The reply is compared as text with the joined lstResult after dropping
                         // the first character and the last three (ETX and two check characters).
                         // STX + "0A80" + ETX + two check characters leaves "0A80".
                         string returndata = inBuffer.Substring(1, inBuffer.Length - 4);
 
-                        if (string.Equals(combomand, returndata))
+                        if (string.Equals(programdata, returndata))
                         {
                             MessageBox.Show("PLC is verified and programmed correctly.");
                             RespString = Environment.NewLine + "PLC is verified and programmed correctly.";
@@ -1965,7 +1965,7 @@ namespace JKPLC_Programmer
                     serialPort1.Open();
                 }
 
-                p_send.sendChones(serialPort1);
+                p_send.sendStartTwice(serialPort1);
             }
             catch (Exception ex)
             {

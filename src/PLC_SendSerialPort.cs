@@ -39,7 +39,7 @@ namespace JKPLC_Programmer
         /// Runs the send_1 sequence twice with a fixed 500 ms pause that ignores settime, so a call
         /// takes about 2 × 6 × 500 = 6 seconds.
         /// </summary>
-        public void sendChones(SerialPort serialPort1)
+        public void sendStartTwice(SerialPort serialPort1)
         {
             for (int a = 0; a < 2; a++)
             {
