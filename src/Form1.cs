@@ -1011,12 +1011,12 @@ namespace JKPLC_Programmer
 
                 // The bytes go in 40-byte slices with the remainder last: 100 bytes go as 40, 40
                 // and 20.
-                for (int i = 0; i < lenbyte; i += 40)
+                for (int i = 0; i < lenbyte; i += sendbytelen)
                 {
-                    if (lenbyte - i < 40)
+                    if (lenbyte - i < sendbytelen)
                     {
                         serialPort1.Write(bytew, i, lenbyte - i);
-                        double newnumb1 = ((double)100);
+                        double newnumb1 = 100;
                         textlines[lastLine] = mulitMsg.MessageLanguage(languageS, 3, newnumb1.ToString("0"));
                         txtStatus.Lines = textlines;
                         txtStatus.Refresh();
@@ -1028,7 +1028,7 @@ namespace JKPLC_Programmer
                         int j = i + 1;
 
                         // Progress is measured from the start offset of each slice.
-                        double newnumb2 = ((double)j / (double)lenbyte * 100);
+                        double newnumb2 = ((double)j / lenbyte * 100);
                         textlines[lastLine] = mulitMsg.MessageLanguage(languageS, 3, newnumb2.ToString("0"));
 
                         txtStatus.Lines = textlines;
@@ -1069,8 +1069,7 @@ namespace JKPLC_Programmer
             char stxhead = (char)0x02;
             int toHexnum = 5; //累加
             char etxhead = (char)0x03;
-            string etxstr = etxhead.ToString();
-            byte[] betx = Encoding.ASCII.GetBytes(etxstr);
+            byte[] betx = Encoding.ASCII.GetBytes(etxhead.ToString());
             // Read on the UI thread before the task starts. The worker overwrites only the last
             // line of this array and hands the array back through BeginInvoke, because txtStatus
             // belongs to the UI thread.
@@ -1182,7 +1181,7 @@ namespace JKPLC_Programmer
                             else
                             {
                                 int j = i + 1;
-                                WritePct = ((double)j / (double)bytelencount * 100);
+                                WritePct = ((double)j / bytelencount * 100);
                             }
                             Array.Copy(commbyte, i, writeseri, bytehead.Length, 128);
                         }
@@ -1243,8 +1242,7 @@ namespace JKPLC_Programmer
             char stxhead = (char)0x02;
             int toHexnum = 0x05; //累加
             char etxhead = (char)0x03;
-            string etxstr = etxhead.ToString();
-            byte[] betx = Encoding.ASCII.GetBytes(etxstr);
+            byte[] betx = Encoding.ASCII.GetBytes(etxhead.ToString());
             string[] textlines = txtStatus.Lines;
             int lastLine = textlines.Length - 1;
             double WritePct = 0;
@@ -1316,7 +1314,7 @@ namespace JKPLC_Programmer
                             else
                             {
                                 int n = i + 1;
-                                WritePct = ((double)n / (double)249 * 100);
+                                WritePct = ((double)n / 249 * 100);
                             }
                         }
                         else
@@ -1339,7 +1337,7 @@ namespace JKPLC_Programmer
                                 else
                                 {
                                     int n = i + 1;
-                                    WritePct = ((double)n / (double)bytelencount * 100);
+                                    WritePct = ((double)n / bytelencount * 100);
                                 }
                                 Array.Copy(commbyte, len_data, writeseri, bytehead.Length, 128);
                             }
@@ -1400,8 +1398,7 @@ namespace JKPLC_Programmer
             char stxhead = (char)0x02;
             int toHexnum = 0x05; //累加
             char etxhead = (char)0x03;
-            string etxstr = etxhead.ToString();
-            byte[] betx = Encoding.ASCII.GetBytes(etxstr);
+            byte[] betx = Encoding.ASCII.GetBytes(etxhead.ToString());
             int offset = 0;
 
             while (offset < bytelencount)

@@ -83,12 +83,11 @@ namespace JKPLC_Programmer
             if (item != null)
             {
                 resources.ApplyResources(item, item.Name);
-                ToolStripMenuItem LVLItem = item;
-                if (LVLItem.DropDownItems.Count > 0)
+                if (item.DropDownItems.Count > 0)
                 {
                     // Drop-down children are walked the same way, passing over a
                     // ToolStripSeparator in a submenu.
-                    foreach (ToolStripMenuItem menu in LVLItem.DropDownItems.OfType<ToolStripMenuItem>())
+                    foreach (ToolStripMenuItem menu in item.DropDownItems.OfType<ToolStripMenuItem>())
                     {
                         LoadingLanguage(menu, resources);
 

@@ -146,8 +146,6 @@ namespace JKPLC_Programmer
         */
         public static int OctalToDecimal(int n)
         {
-            // Declare initial values
-            int num = n;
             // Reads the decimal digits of n as octal digits without checking them; a digit 8 or 9
             // gives a wrong result and no error, so check with IsOctal first. Example: 17 gives
             // 1*8 + 7 = 15.
@@ -156,7 +154,7 @@ namespace JKPLC_Programmer
             // Initializing base value to 1, i.e 8^0
             int base1 = 1;
 
-            int temp = num;
+            int temp = n;
             // Zero and negative input return 0, because the loop never runs.
             while (temp > 0)
             {
@@ -188,15 +186,12 @@ namespace JKPLC_Programmer
 
             // counter for hexadecimal number array
             int i = 0;
-            string test = "";
+            string hexString = "";
 
             while (n != 0)
             {
-                // temporary variable to store remainder
-                int temp = 0;
-
                 // storing remainder in temp variable.
-                temp = n % 16;
+                int temp = n % 16;
 
                 // check if temp < 10
                 if (temp < 10)
@@ -218,9 +213,9 @@ namespace JKPLC_Programmer
             // printing hexadecimal number array in reverse order
             for (int j = i - 1; j >= 0; j--)
             {
-                test += hexaDeciNum[j];
+                hexString += hexaDeciNum[j];
             }
-            return test;
+            return hexString;
         }
 
         /*
