@@ -50,15 +50,15 @@ namespace JKPLC_Programmer
             // This reset is needed because the field keeps false from the previous failed call.
             flag = true;
             // kflag marks a range failure, and limitValue then holds the upper limit quoted in the
-            // warning. comm marks an operand letter that is not allowed at this position, and v
-            // then holds the allowed letters. Neither is reset between operands, because any
-            // failure returns at once.
+            // warning. typeAllowed false marks an operand letter that is not allowed at this
+            // position, and allowedTypes then holds the allowed letters. Neither is reset between
+            // operands, because any failure returns at once.
             bool kflag = true;
             int limitValue = 0;
-            bool comm = true;
-            string v = null;
+            bool typeAllowed = true;
+            string allowedTypes = null;
 
-            string s = null;
+            string opcode = null;
             switch (instruction[0])
             {
                 case "PLSY":
@@ -119,8 +119,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "K、D";
-                                    comm = false;
+                                    allowedTypes = "K、D";
+                                    typeAllowed = false;
                                     flag = false;
                                 }
                                 break;
@@ -139,8 +139,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "Y";
-                                    comm = false;
+                                    allowedTypes = "Y";
+                                    typeAllowed = false;
                                     flag = false;
                                 }
                                 break;
@@ -152,15 +152,15 @@ namespace JKPLC_Programmer
                         }
                         // Messages already shown by the default case are not repeated here. Only
                         // the range warning and the wrong-type warning are raised at this point.
-                        if (!flag || !kflag || !comm)
+                        if (!flag || !kflag || !typeAllowed)
                         {
                             if (!kflag)
                             {
                                 ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
-                            if (!comm)
+                            if (!typeAllowed)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], allowedTypes);
                                 ErrvalueRange(temp);
                             }
                             return false;
@@ -225,8 +225,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "K、D";
-                                    comm = false;
+                                    allowedTypes = "K、D";
+                                    typeAllowed = false;
                                     flag = false;
                                 }
                                 break;
@@ -245,8 +245,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "Y";
-                                    comm = false;
+                                    allowedTypes = "Y";
+                                    typeAllowed = false;
                                     flag = false;
                                 }
                                 break;
@@ -256,15 +256,15 @@ namespace JKPLC_Programmer
                                 flag = false;
                                 break;
                         }
-                        if (!flag || !kflag || !comm)
+                        if (!flag || !kflag || !typeAllowed)
                         {
                             if (!kflag)
                             {
                                 ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
-                            if (!comm)
+                            if (!typeAllowed)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], allowedTypes);
                                 ErrvalueRange(temp);
                             }
                             return false;
@@ -334,8 +334,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "K、D、C、T";
-                                    comm = false;
+                                    allowedTypes = "K、D、C、T";
+                                    typeAllowed = false;
                                     flag = false;
                                 }
 
@@ -361,8 +361,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "D、C、T";
-                                    comm = false;
+                                    allowedTypes = "D、C、T";
+                                    typeAllowed = false;
                                     flag = false;
                                 }
                                 break;
@@ -372,15 +372,15 @@ namespace JKPLC_Programmer
                                 flag = false;
                                 break;
                         }
-                        if (!flag || !kflag || !comm)
+                        if (!flag || !kflag || !typeAllowed)
                         {
                             if (!kflag)
                             {
                                 ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
-                            if (!comm)
+                            if (!typeAllowed)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], allowedTypes);
                                 ErrvalueRange(temp);
                             }
                             return false;
@@ -391,11 +391,11 @@ namespace JKPLC_Programmer
                 case "CMPP":
                 case "DCMP":
                 case "CMP":
-                    s = "";
+                    opcode = "";
                     // The opcode comes from the shared DandP table. If the mnemonic is missing
-                    // from that table, TryGetValue leaves s null and a null entry is added.
-                    Plc.DandP.TryGetValue(instruction[0], out s);
-                    lstResult.Add(s);
+                    // from that table, TryGetValue leaves opcode null and a null entry is added.
+                    Plc.DandP.TryGetValue(instruction[0], out opcode);
+                    lstResult.Add(opcode);
                     // The mode entry is "10" for the pulse form CMPP and "00" for CMP and DCMP.
                     // The same rule applies to the other P-suffixed mnemonics below.
                     if (instruction[0] == "CMPP")
@@ -458,8 +458,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "K、D、C、T";
-                                    comm = false;
+                                    allowedTypes = "K、D、C、T";
+                                    typeAllowed = false;
                                     flag = false;
                                 }
                                 break;
@@ -495,8 +495,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "Y、M、S";
-                                    comm = false;
+                                    allowedTypes = "Y、M、S";
+                                    typeAllowed = false;
                                     flag = false;
                                 }
                                 break;
@@ -506,15 +506,15 @@ namespace JKPLC_Programmer
                                 flag = false;
                                 break;
                         }
-                        if (!flag || !kflag || !comm)
+                        if (!flag || !kflag || !typeAllowed)
                         {
                             if (!kflag)
                             {
                                 ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
-                            if (!comm)
+                            if (!typeAllowed)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], allowedTypes);
                                 ErrvalueRange(temp);
                             }
                             return false;
@@ -535,9 +535,9 @@ namespace JKPLC_Programmer
                 case "ZCPP":
                 case "DZCP":
                 case "ZCP":
-                    s = "";
-                    Plc.DandP.TryGetValue(instruction[0], out s);
-                    lstResult.Add(s);
+                    opcode = "";
+                    Plc.DandP.TryGetValue(instruction[0], out opcode);
+                    lstResult.Add(opcode);
                     if (instruction[0] == "ZCPP")
                     {
                         lstResult.Add("10");
@@ -599,10 +599,11 @@ namespace JKPLC_Programmer
                                 else
                                 {
                                     // An invalid type here is reported immediately with the
-                                    // operand letter rather than the mnemonic. comm stays true, so
-                                    // the common block below does not show a second message.
-                                    v = "K、D、C、T";
-                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, v);
+                                    // operand letter rather than the mnemonic. typeAllowed stays
+                                    // true, so the common block below does not show a second
+                                    // message.
+                                    allowedTypes = "K、D、C、T";
+                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, allowedTypes);
                                     ErrvalueRange(temp);
                                     flag = false;
                                 }
@@ -639,8 +640,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "Y、M、S";
-                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, v);
+                                    allowedTypes = "Y、M、S";
+                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, allowedTypes);
                                     ErrvalueRange(temp);
                                     flag = false;
                                 }
@@ -651,15 +652,15 @@ namespace JKPLC_Programmer
                                 flag = false;
                                 break;
                         }
-                        if (!flag || !kflag || !comm)
+                        if (!flag || !kflag || !typeAllowed)
                         {
                             if (!kflag)
                             {
                                 ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
-                            if (!comm)
+                            if (!typeAllowed)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], allowedTypes);
                                 ErrvalueRange(temp);
                             }
                             return false;
@@ -689,9 +690,9 @@ namespace JKPLC_Programmer
                 case "ADD":
                 case "SUB":
                 case "DIV":
-                    s = "";
-                    Plc.DandP.TryGetValue(instruction[0], out s);
-                    lstResult.Add(s);
+                    opcode = "";
+                    Plc.DandP.TryGetValue(instruction[0], out opcode);
+                    lstResult.Add(opcode);
                     // The P-suffixed arithmetic forms get mode "10", and all others get "00". The
                     // opcode itself comes from DandP.
                     if (instruction[0] == "ADDP" || instruction[0] == "SUBP" || instruction[0] == "MULP" || instruction[0] == "DIVP")
@@ -753,8 +754,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "K、D、C、T";
-                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, v);
+                                    allowedTypes = "K、D、C、T";
+                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, allowedTypes);
                                     ErrvalueRange(temp);
                                     flag = false;
                                 }
@@ -780,8 +781,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "D、C、T";
-                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, v);
+                                    allowedTypes = "D、C、T";
+                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, allowedTypes);
                                     ErrvalueRange(temp);
                                     flag = false;
                                 }
@@ -792,15 +793,15 @@ namespace JKPLC_Programmer
                                 flag = false;
                                 break;
                         }
-                        if (!flag || !kflag || !comm)
+                        if (!flag || !kflag || !typeAllowed)
                         {
                             if (!kflag)
                             {
                                 ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
-                            if (!comm)
+                            if (!typeAllowed)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], allowedTypes);
                                 ErrvalueRange(temp);
                             }
                             return false;
@@ -824,9 +825,9 @@ namespace JKPLC_Programmer
                 case "DECP":
                 case "INC":
                 case "DEC":
-                    s = "";
-                    Plc.DandP.TryGetValue(instruction[0], out s);
-                    lstResult.Add(s);
+                    opcode = "";
+                    Plc.DandP.TryGetValue(instruction[0], out opcode);
+                    lstResult.Add(opcode);
                     if (instruction[0] == "INCP" || instruction[0] == "DECP")
                     {
                         lstResult.Add("10");
@@ -876,8 +877,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "D、C、T";
-                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, v);
+                                    allowedTypes = "D、C、T";
+                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, allowedTypes);
                                     ErrvalueRange(temp);
                                     flag = false;
                                 }
@@ -888,15 +889,15 @@ namespace JKPLC_Programmer
                                 flag = false;
                                 break;
                         }
-                        if (!flag || !kflag || !comm)
+                        if (!flag || !kflag || !typeAllowed)
                         {
                             if (!kflag)
                             {
                                 ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
-                            if (!comm)
+                            if (!typeAllowed)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], allowedTypes);
                                 ErrvalueRange(temp);
                             }
                             return false;
@@ -980,8 +981,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "K、D、C、T";
-                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, v);
+                                    allowedTypes = "K、D、C、T";
+                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, allowedTypes);
                                     ErrvalueRange(temp);
                                     flag = false;
                                 }
@@ -1007,8 +1008,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "D、C、T";
-                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, v);
+                                    allowedTypes = "D、C、T";
+                                    temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, elemtype, allowedTypes);
                                     ErrvalueRange(temp);
                                     flag = false;
                                 }
@@ -1019,15 +1020,15 @@ namespace JKPLC_Programmer
                                 flag = false;
                                 break;
                         }
-                        if (!flag || !kflag || !comm)
+                        if (!flag || !kflag || !typeAllowed)
                         {
                             if (!kflag)
                             {
                                 ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
-                            if (!comm)
+                            if (!typeAllowed)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], allowedTypes);
                                 ErrvalueRange(temp);
                             }
                             return false;
@@ -1134,8 +1135,8 @@ namespace JKPLC_Programmer
                                 }
                                 else
                                 {
-                                    v = "Y、M、D、C、T、S";
-                                    comm = false;
+                                    allowedTypes = "Y、M、D、C、T、S";
+                                    typeAllowed = false;
                                     flag = false;
                                 }
                                 break;
@@ -1145,15 +1146,15 @@ namespace JKPLC_Programmer
                                 flag = false;
                                 break;
                         }
-                        if (!flag || !kflag || !comm)
+                        if (!flag || !kflag || !typeAllowed)
                         {
                             if (!kflag)
                             {
                                 ErrvalueRange(languageS, 0, decValue, instruction[0], elemtype, limitValue);
                             }
-                            if (!comm)
+                            if (!typeAllowed)
                             {
-                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], v);
+                                temp = mulitMsg.MessageLanguage(languageS, 1, i, 0, instruction[0], allowedTypes);
                                 ErrvalueRange(temp);
                             }
                             return false;
