@@ -1760,7 +1760,8 @@ namespace JKPLC_Programmer
                 case 9:  //compare
                     // A long reply comes over more than one read: until its ETX and two check
                     // characters are in, it waits in inBuffer for the rest.
-                    if (cAllData[0] == 0x02 && (inBuffer.IndexOf((char)0x03) < 0 || inBuffer.IndexOf((char)0x03) > inBuffer.Length - 3))
+                    int etxAt = inBuffer.IndexOf((char)0x03);
+                    if (cAllData[0] == 0x02 && (etxAt < 0 || etxAt > inBuffer.Length - 3))
                     {
                         break;
                     }
